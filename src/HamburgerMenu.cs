@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LoaderSlicica;
+using static LoaderSlicica;
 
 /// <summary>
 /// Slide-out menu controller: shrinks and moves the gallery or start-menu screen aside and back,

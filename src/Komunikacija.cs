@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LoaderSlicica;
+using static LoaderSlicica;
 /// <summary>
 /// Persistent singleton bridge to the Android activity. Methods taking one string are the shape the
 /// host can call back into by name.

@@ -19,6 +19,7 @@ public class PomerajSlajder : MonoBehaviour
     {
         if (pzScene.pomeraj)
         {
+            PomeramoKontejner();
         }
     }
 
@@ -57,13 +58,13 @@ public class PomerajSlajder : MonoBehaviour
 
 
         }
-        else if (pzScene.granica_desno > pzScene.pomeramo.x)
+        else if (pzScene.pomeramo.x > pzScene.granica_levo)
         {
             GameObject.Find("Kontejner").transform.position = new Vector3(pzScene.granica_levo, GameObject.Find("Kontejner").transform.position.y, GameObject.Find("Kontejner").transform.position.z);
             GameObject.Find("ImgSlider").transform.position = new Vector3(pzScene.pocetnaPozZaSkrol, GameObject.Find("ImgSlider").transform.position.y, GameObject.Find("ImgSlider").transform.position.z);
 
         }
-        else if (pzScene.pomeramo.x > pzScene.granica_levo)
+        else if (pzScene.granica_desno > pzScene.pomeramo.x)
         {
             GameObject.Find("Kontejner").transform.position = new Vector3(pzScene.granica_desno, GameObject.Find("Kontejner").transform.position.y, GameObject.Find("Kontejner").transform.position.z);
             GameObject.Find("ImgSlider").transform.position = new Vector3(pzScene.krajnjaPozZaSkrol, GameObject.Find("ImgSlider").transform.position.y, GameObject.Find("ImgSlider").transform.position.z);

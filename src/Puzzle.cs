@@ -311,9 +311,6 @@ public class Puzzle : MonoBehaviour
         if (dictionary.Count == 0 && PosAreSet)  
         {
             StartCoroutine(AnimcijaKraj());
-            // The scene is loaded in the same frame the coroutine starts, so the code after its
-            // 1.4 s wait may never run once this object is unloaded.
-            SceneManager.LoadScene("04. ShareScreen");
         }
         //skrolovanje 
 
@@ -322,7 +319,14 @@ public class Puzzle : MonoBehaviour
             clickedOn = " ";
             mousePocPos = Input.mousePosition;
             clickedOn = RaycastFunct(Input.mousePosition);
+            // A press on the tray container "Kontejner" drags it (PomerajSlajder follows pomeramo).
+            pomeraj = clickedOn == "Kontejner";
+            offsetBack = GameObject.Find("Kontejner").transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        }
 
+        if (pomeraj)
+        {
+            pomeramo = Camera.main.ScreenToWorldPoint(Input.mousePosition) + offsetBack;
         }
 
         if (Input.GetMouseButtonUp(0))
@@ -345,6 +349,7 @@ public class Puzzle : MonoBehaviour
                 }
             }
             clickedOn = " ";
+            pomeraj = false;
         }
     }
 
@@ -1062,6 +1067,7 @@ public class Puzzle : MonoBehaviour
             mSprite = Sprite.Create(tex, new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f));
             mSprite.name = nazSl;
         }
+        SceneManager.LoadScene("04. ShareScreen");
     }
     #region skrol
     private string RaycastFunct(Vector3 mousePosition)
@@ -1194,6 +1200,8 @@ public class Puzzle : MonoBehaviour
     public void LoadGame()
     {
         Debug.Log("POZVAO LOAD GAME");
+        // The tray is still hidden by UgasiIUpaliContent, and the tag lookups below see only active objects.
+        piecesHolder.SetActive(true);
         // The restore step reattaches each saved piece to the parent recorded by a PlayerPrefs key
         // made from the parent name plus the piece name. FindGameObjectsWithTag is called again on
         // every access, so this is O(n^2) lookups per pass.
@@ -1224,7 +1232,7 @@ public class Puzzle : MonoBehaviour
             Debug.Log(PlayerPrefs.GetFloat(GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.name + "X", -1100f));
             // -1100 is the default for a missing key. Anything above -500 is treated as a saved
             // loose position. Pieces without one are treated as already placed: the collider is
-            // turned off, z is set to 1.6, and they are removed from dictionary.
+            // turned off, they leave the tray for their place at z 1.6, and they are removed from dictionary.
             if (PlayerPrefs.GetFloat(GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.name + "X", -1100f) > -500f)
             {
                 string pom = GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.parent.name;
@@ -1246,7 +1254,9 @@ public class Puzzle : MonoBehaviour
             else
             {
                 GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.GetComponent<BoxCollider>().enabled = false;
-                GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.position = new Vector3(GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.position.x, GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.position.y, 1.6f);
+                GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.parent.SetParent(null);
+                GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.parent.localScale = Vector3.one;
+                GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.position = new Vector3(dictionary[GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.name].x, dictionary[GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.name].y, 1.6f);
                 dictionary.Remove(GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.name);
             }
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LoaderSlicica;
+using static LoaderSlicica;
 using System.Collections;
 /// <summary>
 /// Kept across scene loads. Screen size is tracked against a 360x600 reference canvas.
@@ -38,6 +38,7 @@ public class Resize : MonoBehaviour
         ScreenSize.y = Screen.height;
         lastWidth = Screen.width;
         lastHeight = Screen.height;
+        StartCoroutine("check_for_resize");
     }
 
     /// <summary>

@@ -1,0 +1,143 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 8 (settings, gallery menu), 9 (credits), 11 (hamburger menu and back in the gallery).
+public class MenuTests : System.IDisposable
+{
+    // No script may have thrown (the engine prints what it catches).
+    public void Dispose()
+    {
+        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
+    }
+
+    static GameObject Find(string name)
+    {
+        return GameObject.Find(name);
+    }
+
+    [Fact]
+    public void SettingsMenuTogglesRatesSharesAndLinks()
+    {
+        Game.Setup(TestData.NewDir());
+        Game.Boot();
+        Game.Click("HamburgerMenuIcon");
+        Game.Run(0.5f);
+        var settings = Find("SettingsMenu").GetComponent<SettingsScript>();
+
+        Game.Click("SoundButton");
+        Assert.Equal("OFF", PlayerPrefs.GetString("Sound"));
+        Assert.Same(settings.toggleButtonOff, settings.soundButton.sprite);
+        var music = Find("AudioHolder").GetComponent<AudioSource>();
+        Assert.True(music.isPlaying);
+        Game.Click("MusicButton");
+        Assert.Equal("OFF", PlayerPrefs.GetString("Effect"));
+        Assert.False(music.isPlaying);
+        Game.Click("MusicButton");
+        Assert.True(music.isPlaying);
+
+        Game.Net(false);
+        Game.Click("RateButton");
+        Assert.NotNull(Find("NoInternetDialog"));
+        Assert.False(PlayerPrefs.HasKey("Rated"));
+        Game.Click("NoInternetOkButton");
+        Game.Net(true);
+        Game.Click("RateButton");
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.app", Engine.Log);
+        Assert.True(PlayerPrefsX.GetBool("Rated"));
+        Assert.Null(Find("RateButton"));
+
+        Game.Click("ShareButton");
+        Assert.Contains("Android: ShareAppDefault(Try this jigsaw puzzle game!)", Engine.Log);
+        Game.Click("MoreAppsButton");
+        Assert.Contains("Android: MoreAppsAndroidStudio()", Engine.Log);
+        Game.Click("PrivacyButton");
+        Assert.Contains("OpenURL https://appmaker.example/privacy-policy/", Engine.Log);
+        Game.Click("CreditsButton");
+        Game.Run(0.5f);
+        Assert.NotNull(Find("CreditsScreen"));
+        Assert.False(Find("HeaderCanvas").transform.GetChild(0).GetComponent<HamburgerMenu>().animationStatus);
+    }
+
+    [Fact]
+    public void CreditsSplitLongStoredText()
+    {
+        Game.Setup(TestData.NewDir());
+        string stored = new string('x', 15000) + new string('y', 200);
+        PlayerPrefs.SetString("creditsText", stored);
+        Game.Boot();
+        Game.Click("HamburgerMenuIcon");
+        Game.Run(0.5f);
+        Game.Click("CreditsButton");
+        Assert.Equal(Podesavanja.musicCredits + new string('x', 15000), Find("CreditsText").GetComponent<Text>().text);
+        Assert.Equal(new string('y', 200), Find("CreditsText2").GetComponent<Text>().text);
+        Assert.NotNull(Find("BackButton"));
+        Assert.Null(Find("HamburgerMenuIcon"));
+    }
+
+    [Fact]
+    public void HamburgerMenuSlidesByAspectRatio()
+    {
+        Game.Setup(TestData.NewDir(), 1080, 2160);
+        Game.Boot();
+        var header = Find("HeaderCanvas").transform.GetChild(0);
+        var gallery = Find("Canvas").transform.GetChild(0);
+        Game.Click("HamburgerMenuIcon");
+        Game.Run(0.5f);
+        Assert.Equal(new Vector3(-800f, 924f, 0f), header.localPosition);
+        Assert.Equal(-800f, gallery.localPosition.x);
+        Assert.Equal(0.9f, gallery.localScale.x, 3);
+        Assert.True(gallery.GetChild(2).gameObject.activeSelf);
+
+        Game.Click("HamburgerMenuIcon");
+        Game.Run(0.5f);
+        Assert.Equal(new Vector3(0f, 1024f, 0f), header.localPosition);
+        Assert.Equal(0f, gallery.localPosition.x);
+        Assert.False(gallery.GetChild(2).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BackClosesInPriorityOrderThenOffersQuit()
+    {
+        Game.Setup(TestData.NewDir());
+        Game.Boot();
+        var menu = Find("HeaderCanvas").transform.GetChild(0).GetComponent<HamburgerMenu>();
+        var gallery = Find("Canvas").transform.GetChild(0).gameObject;
+
+        // An open menu closes first, even with credits behind it.
+        Game.Click("HamburgerMenuIcon");
+        Game.Run(0.5f);
+        Game.Key("escape");
+        Game.Run(0.5f);
+        Assert.False(menu.animationStatus);
+
+        // Credits, then the start menu behind them.
+        Game.Click("slika1");
+        Game.Run(0.5f);
+        menu._creditsScreen.SetActive(true);
+        Game.Key("escape");
+        Assert.False(menu._creditsScreen.activeSelf);
+        Assert.True(gallery.activeSelf);
+        Game.Click("slika2");
+        Game.Run(0.5f);
+        Assert.True(menu._StartMenuHolderScreen.activeInHierarchy);
+        Game.Key("escape");
+        Assert.False(menu._StartMenuHolderScreen.activeInHierarchy);
+
+        // A hidden gallery comes back; then an open dialog closes; then quit is offered.
+        gallery.SetActive(false);
+        Game.Key("escape");
+        Assert.True(gallery.activeSelf);
+        Game.Net(false);
+        // SetLockedImage opens every tile at start: lock one again.
+        GameObject.Find("slika49").transform.GetChild(3).gameObject.SetActive(true);
+        Game.Click("Locked49");
+        Assert.NotNull(Find("NoInternetDialog"));
+        Game.Key("escape");
+        Assert.Null(Find("NoInternetDialog"));
+        Assert.Null(Find("QuitDialog"));
+        Game.Key("escape");
+        Assert.NotNull(Find("QuitDialog"));
+    }
+}
