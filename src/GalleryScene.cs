@@ -207,6 +207,7 @@ public class GalleryScene : MonoBehaviour
 
                 }
             }
+            CheckNexImageStatus();
         }
 
         // The flag is cleared before the status check, so it is acted on only once.
@@ -306,6 +307,10 @@ public class GalleryScene : MonoBehaviour
             if (nextBrotherNode.name.Contains("slika"))
             {
                 string nazivNove = Regex.Match(nextBrotherNode.name, @"\d+").Value;
+                if (int.Parse(nazivNove) < 6)
+                {
+                    CreateImageInMemmory(int.Parse(nazivNove));
+                }
                 PlayerPrefs.SetString("NazivSlike", nazivNove);
                 startMenuChooseScreen.SetActive(true);
                 LoaderSlicica.Loader.CheckLargeImageStatus(nazivNove);

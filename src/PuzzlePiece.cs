@@ -24,8 +24,9 @@ public class PuzzlePiece : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
+            // The hint's copy (no parent) is not picked up.
             RaycastHit hit;
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit) && hit.transform == transform)
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit) && hit.transform == transform && transform.parent != null)
             {
                 UzmiKomad();
             }

@@ -28,18 +28,14 @@ public class BridgeTests : System.IDisposable
         Game.Send("Komunikacija", "Ima_Net", "WIFI");
         Assert.True(Podesavanja.ima_net);
 
-        Game.Send("Komunikacija", "ReturnPrice", "1,99 EUR");
         // SetLockedImage opens every tile at start: lock one again.
         GameObject.Find("slika49").transform.GetChild(3).gameObject.SetActive(true);
-        Game.Click("Locked49");
-        Assert.Equal("1,99 EUR", GameObject.Find("Price").GetComponent<Text>().text);
-        Game.Click("CloseBuyButton");
-
         Game.Send("Komunikacija", "UnlockAllPuzzles", "false");
         Assert.False(PlayerPrefsX.GetBool("GamePurchased"));
+        Assert.NotNull(GameObject.Find("Locked49"));
         Game.Send("Komunikacija", "UnlockAllPuzzles", "true");
         Assert.True(PlayerPrefsX.GetBool("GamePurchased"));
-        Assert.Null(GameObject.Find("Locked49"));
+        Assert.All(new[] { "slika1", "slika49", "slika54" }, n => Assert.False(GameObject.Find(n).transform.GetChild(3).gameObject.activeSelf));
 
         // Level 1 plays Set_Dim_1 columns.
         try

@@ -17,20 +17,21 @@ public static class GamePageHud
         settings.localization = lok;
         Text("SettingsHeader", panel.transform, lok, 3);
         var list = SceneKit.Make("SettingsList", SceneKit.Make("SettingsScroll", SceneKit.Make("SettingsBody", panel.transform, typeof(RectTransform)).transform, typeof(RectTransform)).transform, typeof(RectTransform)).transform;
-        settings.soundButton = Labeled(lok, SceneKit.Button("SoundButton", list, settings.SetSoundEffects), 4).GetComponent<Image>();
-        settings.musicButton = Labeled(lok, SceneKit.Button("MusicButton", list, settings.SetMusicEffects), 5).GetComponent<Image>();
+        settings.soundButton = Labeled(lok, SceneKit.Button("GameSoundButton", list, settings.SetSoundEffects), 4).GetComponent<Image>();
+        settings.musicButton = Labeled(lok, SceneKit.Button("GameMusicButton", list, settings.SetMusicEffects), 5).GetComponent<Image>();
         Labeled(lok, SceneKit.Button("SettingsPreviewButton", list, settings.ClickedOnPreviewButton), 24);
         var change = Labeled(lok, SceneKit.Button("ChangePiecesButton", list, settings.ClickedOnChangeNumberOfPieces), 27);
         settings.numberOfPieces = SceneKit.Make("NumberOfPieces", change.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-        Labeled(lok, SceneKit.Button("PrivacyButton", list, settings.ClickedOnPrivacyPolicyButton), 9);
-        Labeled(lok, SceneKit.Button("ShareAppButton", list, settings.ClickedOnShareApp), 7);
-        Labeled(lok, SceneKit.Button("MoreAppsButton", list, settings.ClickedOnMoreApps), 8);
-        Labeled(lok, SceneKit.Button("RateButton", list, settings.ClickedOnRate), 6);
+        Labeled(lok, SceneKit.Button("GamePrivacyButton", list, settings.ClickedOnPrivacyPolicyButton), 9);
+        Labeled(lok, SceneKit.Button("GameShareButton", list, settings.ClickedOnShareApp), 7);
+        Labeled(lok, SceneKit.Button("GameMoreAppsButton", list, settings.ClickedOnMoreApps), 8);
+        Labeled(lok, SceneKit.Button("GameRateButton", list, settings.ClickedOnRate), 6);
         settings.toggleButtonOn = new Sprite();
         settings.toggleButtonOff = new Sprite();
         settings.noInternetDialog = SceneKit.Make("NoInternetDialogGame", null, typeof(RectTransform));
         var noNet = SceneKit.Make("NoInternetPopup", settings.noInternetDialog.transform, typeof(RectTransform), typeof(Image));
         Text("NoInternetText", noNet.transform, lok, 17);
+        Labeled(lok, SceneKit.Button("GameNoInternetOkButton", noNet.transform, () => noNet.SetActive(false)), 44);
         noNet.SetActive(false);
 
         // ScreenController; its child is the full-screen way back from the preview.

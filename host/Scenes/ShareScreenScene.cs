@@ -9,7 +9,7 @@ public static class ShareScreenScene
         SplashPageScene.MakeCamera();
         var lok = SceneKit.Make("Localization", null, typeof(xmlParser)).GetComponent<xmlParser>();
         lok.texts = new xmlParser.TextElementList();
-        var podesi = SceneKit.Make("SetSettings", null, typeof(PodesiScenu)).GetComponent<PodesiScenu>();
+        SceneKit.Make("SetSettings", null, typeof(PodesiScenu));
 
         var kont = SceneKit.Make("GalleryPhotoContainer", null, typeof(RectTransform), typeof(GalleryPhotoContainer));
         var gpc = kont.GetComponent<GalleryPhotoContainer>();
