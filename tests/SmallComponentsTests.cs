@@ -27,7 +27,7 @@ public class SmallComponentsTests
     }
 
     [Fact]
-    public void ArabicFixerJoinsLettersAndKeepsLatinRunsInOrder()
+    public void ArabicFixerJoinsLettersKeepsLatinRunsTashkeelAndDigits()
     {
         // Initial, medial, final; a letter after alef starts anew; lam-alef as one final or isolated ligature.
         Assert.Equal("\uFEAA\uFEE0\uFE91 " + Kitab, ArabicFixer.Fix("كتاب بلد"));
@@ -38,11 +38,6 @@ public class SmallComponentsTests
         Assert.Equal("(" + Kitab + ")", ArabicFixer.Fix("(كتاب)"));
         // Lines apart; lines without Arabic letters unchanged, even with Hindu digits asked for.
         Assert.Equal("Level 12 (easy)\n" + Kitab, ArabicFixer.Fix("Level 12 (easy)\nكتاب", true, true));
-    }
-
-    [Fact]
-    public void ArabicFixerTashkeelAndHinduDigits()
-    {
         // Tashkeel follows its letter and does not break joining (yeh stays medial).
         Assert.Equal("\uFE96\uFEF4\u0652\uFE91\u064E", ArabicFixer.Fix("بَيْت"));
         Assert.Equal("\uFE96\uFEF4\uFE91", ArabicFixer.Fix("بَيْت", false, false));
