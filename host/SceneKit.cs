@@ -39,4 +39,11 @@ public static class SceneKit
         box.size = new Vector3(w, h, 0.1f);
         return box;
     }
+
+    // A Text under parent, listed in lok with its XML node index.
+    public static void Text(string name, Transform parent, xmlParser lok, int xmlIndex)
+    {
+        GameObject t = Make(name, parent, typeof(RectTransform), typeof(Text));
+        lok.texts.Add(new xmlParser.Texts { description = name, textTransform = t.transform, xmlIndex = xmlIndex });
+    }
 }

@@ -207,6 +207,7 @@ public class GalleryScene : MonoBehaviour
 
                 }
             }
+            PodesiScenu.nextGamePressed = false;
             CheckNexImageStatus();
         }
 

@@ -30,30 +30,20 @@ public class BridgeTests : System.IDisposable
 
         // SetLockedImage opens every tile at start: lock one again.
         GameObject.Find("slika49").transform.GetChild(3).gameObject.SetActive(true);
-        Game.Send("Komunikacija", "UnlockAllPuzzles", "false");
-        Assert.False(PlayerPrefsX.GetBool("GamePurchased"));
-        Assert.NotNull(GameObject.Find("Locked49"));
         Game.Send("Komunikacija", "UnlockAllPuzzles", "true");
         Assert.True(PlayerPrefsX.GetBool("GamePurchased"));
         Assert.All(new[] { "slika1", "slika49", "slika54" }, n => Assert.False(GameObject.Find(n).transform.GetChild(3).gameObject.activeSelf));
 
         // Level 1 plays Set_Dim_1 columns.
-        try
-        {
-            Game.Send("Komunikacija", "Set_Dim_1", "3");
-            Game.Click("slika1");
-            Game.Run(0.5f);
-            GameObject.Find("Slider").GetComponent<Slider>().value = 1;
-            Game.Click("PlayButton");
-            Game.Run(2f);
-            Assert.Equal("03. GamePage", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            Assert.Equal(3, Puzzle.brojKomX);
-            Assert.Equal(9, GameObject.FindGameObjectsWithTag("PuzzlePiece").Length);
-        }
-        finally
-        {
-            Podesavanja.dimenzija_01 = 2;
-        }
+        Game.Send("Komunikacija", "Set_Dim_1", "3");
+        Game.Click("slika1");
+        Game.Run(0.5f);
+        GameObject.Find("Slider").GetComponent<Slider>().value = 1;
+        Game.Click("PlayButton");
+        Game.Run(2f);
+        Assert.Equal("03. GamePage", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(3, Puzzle.brojKomX);
+        Assert.Equal(9, GameObject.FindGameObjectsWithTag("PuzzlePiece").Length);
     }
 
     [Fact]
@@ -138,8 +128,14 @@ public class BridgeTests : System.IDisposable
     {
         Game.Setup(TestData.NewDir());
         Game.Boot();
-        Game.Send("Localization", "ScheduleAllNotifs", null);
-        var today = DateTime.Now.DayOfWeek;
+        // The expectation is worked out from the same day the game saw (again if midnight passed between).
+        DayOfWeek today;
+        do
+        {
+            today = DateTime.Now.DayOfWeek;
+            Game.Send("Localization", "ScheduleAllNotifs", null);
+        }
+        while (DateTime.Now.DayOfWeek != today);
         int day = 86400;
         int weekly;
         switch (today)

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+// Jobs 1 (game starts), 3 (gallery), 4 (start menu).
 public class GalleryTests
 {
     static readonly int[] Slike = { 1, 2, 3, 4, 5, 49, 50, 51, 52, 53, 54 };

@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 6 (game helpers), 11 (back and quit, the game's part and the quit dialog's answers),
-// 8 (the in-game settings panel).
+// Jobs 6 (game helpers), 8 and 11 (the in-game settings panel, opened by its button or back).
 public class HudTests : System.IDisposable
 {
     // No script may have thrown (the engine prints what it catches).
@@ -115,33 +114,13 @@ public class HudTests : System.IDisposable
     }
 
     [Fact]
-    public void EscapeInTheGameOpensAndClosesTheSettingsPanelAndTheQuitDialogAnswers()
+    public void InGameSettingsPanelOpensByMenuOrBackTogglesRatesSharesAndChangesPieces()
     {
         Play();
         Game.Key("escape");
         Assert.True(Shown("SettingsGamePage"));
         Game.Key("escape");
         Assert.False(Shown("SettingsGamePage"));
-        Game.Click("MenuButton");
-        Assert.True(Shown("SettingsGamePage"));
-
-        // The gallery's back chain offers quit; no closes the dialog, yes quits.
-        Game.Setup(TestData.NewDir());
-        Game.Boot();
-        Game.Key("escape");
-        Assert.True(Shown("QuitDialog"));
-        Game.Click("QuitNoButton");
-        Assert.False(Shown("QuitDialog"));
-        Assert.DoesNotContain("Application.Quit", Engine.Log);
-        Game.Key("escape");
-        Game.Click("QuitYesButton");
-        Assert.Contains("Application.Quit", Engine.Log);
-    }
-
-    [Fact]
-    public void InGameSettingsPanelTogglesRatesSharesAndChangesPieces()
-    {
-        Play();
         Game.Click("MenuButton");
         var settings = GameObject.Find("SettingsGamePage").GetComponent<SettingsGamePageScript>();
         var music = GameObject.Find("AudioHolder").GetComponent<AudioSource>();

@@ -3,8 +3,15 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class LocalizationTests
+// Job 2: localization.
+public class LocalizationTests : System.IDisposable
 {
+    // No script may have thrown (the engine prints what it catches).
+    public void Dispose()
+    {
+        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
+    }
+
     // "ألغاز الصور" shaped and reversed for a left-to-right renderer.
     const string ArabicTitle = "\uFEAD\uFEEE\uFEBC\uFEDF\uFE8D \uFEAF\uFE8E\uFED0\uFEDF\uFE83";
 
@@ -63,7 +70,6 @@ public class LocalizationTests
         string round = lok.VratiMiTekst(42);
         Assert.StartsWith("\uFE93", round);
         Assert.Contains(" {number} ", round);
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 (settings, gallery menu), 9 (credits), 11 (hamburger menu and back in the gallery).
+// Jobs 8 (settings, gallery menu), 9 (credits), 11 (hamburger menu, back and quit).
 public class MenuTests : System.IDisposable
 {
     // No script may have thrown (the engine prints what it catches).
@@ -77,24 +77,47 @@ public class MenuTests : System.IDisposable
     }
 
     [Fact]
-    public void HamburgerMenuSlidesByAspectRatio()
+    public void MenuIconSlidesTheMenuAndBackClosesItThenOffersQuit()
     {
-        Game.Setup(TestData.NewDir(), 1080, 2160);
+        Game.Setup(TestData.NewDir());
         Game.Boot();
         var header = Find("HeaderCanvas").transform.GetChild(0);
         var gallery = Find("Canvas").transform.GetChild(0);
         Game.Click("HamburgerMenuIcon");
         Game.Run(0.5f);
-        Assert.Equal(new Vector3(-800f, 924f, 0f), header.localPosition);
-        Assert.Equal(-800f, gallery.localPosition.x);
+        Assert.Equal(new Vector3(-950f, 924f, 0f), header.localPosition);
+        Assert.Equal(-950f, gallery.localPosition.x);
         Assert.Equal(0.9f, gallery.localScale.x, 3);
         Assert.True(gallery.GetChild(2).gameObject.activeSelf);
 
-        Game.Click("HamburgerMenuIcon");
+        Game.Key("escape");
         Game.Run(0.5f);
         Assert.Equal(new Vector3(0f, 1024f, 0f), header.localPosition);
         Assert.Equal(0f, gallery.localPosition.x);
         Assert.False(gallery.GetChild(2).gameObject.activeSelf);
+
+        // Quit: no closes the dialog, yes quits.
+        Game.Key("escape");
+        Game.Click("QuitNoButton");
+        Assert.Null(Find("QuitDialog"));
+        Assert.DoesNotContain("Application.Quit", Engine.Log);
+        Game.Key("escape");
+        Game.Click("QuitYesButton");
+        Assert.Contains("Application.Quit", Engine.Log);
+    }
+
+    [Fact]
+    public void MenuSlidesFartherOrShorterByAspectRatioBand()
+    {
+        foreach (var (w, h, x) in new[] { (1080, 2160, -800f), (1536, 2048, -1320f) })
+        {
+            Game.Setup(TestData.NewDir(), w, h);
+            Game.Boot();
+            Game.Click("HamburgerMenuIcon");
+            Game.Run(0.5f);
+            Assert.Equal(x, Find("HeaderCanvas").transform.GetChild(0).localPosition.x);
+            Assert.Equal(x, Find("Canvas").transform.GetChild(0).localPosition.x);
+        }
     }
 
     [Fact]
@@ -105,19 +128,19 @@ public class MenuTests : System.IDisposable
         var menu = Find("HeaderCanvas").transform.GetChild(0).GetComponent<HamburgerMenu>();
         var gallery = Find("Canvas").transform.GetChild(0).gameObject;
 
-        // An open menu closes first, even with credits behind it.
+        // An open menu closes first, even with credits and the start menu behind it; then both go at once.
+        Game.Click("slika1");
+        Game.Run(0.5f);
         Game.Click("HamburgerMenuIcon");
         Game.Run(0.5f);
+        Assert.True(menu.animationStatus);
+        menu._creditsScreen.SetActive(true);
         Game.Key("escape");
         Game.Run(0.5f);
         Assert.False(menu.animationStatus);
-
-        // Credits, then the start menu behind them.
-        Game.Click("slika1");
-        Game.Run(0.5f);
-        menu._creditsScreen.SetActive(true);
+        Assert.True(menu._creditsScreen.activeSelf);
         Game.Key("escape");
-        Assert.False(menu._creditsScreen.activeSelf);
+        Assert.False(menu._creditsScreen.activeSelf || menu._StartMenuHolderScreen.activeInHierarchy);
         Assert.True(gallery.activeSelf);
         Game.Click("slika2");
         Game.Run(0.5f);

@@ -161,13 +161,14 @@ public class PuzzleTests : System.IDisposable
         Game.Frame();
         float z = piece.position.z;
         Vector3 pointer = piece.position;
-        while (piece.GetComponent<Rigidbody>() != null)
+        for (int i = 0; i < 100 && piece.GetComponent<Rigidbody>() != null; i++)
         {
             pointer += new Vector3(0f, 0.1f, 0f);
             Input.mousePosition = cam.WorldToScreenPoint(pointer);
             Game.Frame();
         }
-        // Scale back to the board's, 100 back, and moved in by half its size from the left edge.
+        // Rigidbody gone, scale back to the board's, 100 back, and moved in by half its size from the left edge.
+        Assert.Null(piece.GetComponent<Rigidbody>());
         Assert.True(piece.localScale.x == puzzle.Sx && piece.localScale.y == puzzle.Sy);
         Assert.Equal(z + 100f, piece.position.z, 3);
         float half = piece.GetComponent<Renderer>().bounds.size.x / 2;

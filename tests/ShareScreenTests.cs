@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -26,11 +25,9 @@ public class ShareScreenTests : System.IDisposable
         return GameObject.Find(name) != null;
     }
 
-    // A fresh app run: the session's next-game count and the rate dialog's flag start anew.
+    // A fresh app run (TestData.NewDir resets the session's next-game count and the rate dialog's flag).
     void Start(int width = 1080, int height = 1920)
     {
-        typeof(GalleryPhotoContainer).GetField("numberOfSessionInGameplay", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-        Podesavanja.rateDialogShown = false;
         dir = TestData.NewDir();
         Game.Setup(dir, width, height);
         Game.Boot();

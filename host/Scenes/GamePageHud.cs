@@ -15,7 +15,7 @@ public static class GamePageHud
         var panel = SceneKit.Make("SettingsGamePage", null, typeof(RectTransform), typeof(SettingsGamePageScript));
         var settings = panel.GetComponent<SettingsGamePageScript>();
         settings.localization = lok;
-        Text("SettingsHeader", panel.transform, lok, 3);
+        SceneKit.Text("SettingsHeader", panel.transform, lok, 3);
         var list = SceneKit.Make("SettingsList", SceneKit.Make("SettingsScroll", SceneKit.Make("SettingsBody", panel.transform, typeof(RectTransform)).transform, typeof(RectTransform)).transform, typeof(RectTransform)).transform;
         settings.soundButton = Labeled(lok, SceneKit.Button("GameSoundButton", list, settings.SetSoundEffects), 4).GetComponent<Image>();
         settings.musicButton = Labeled(lok, SceneKit.Button("GameMusicButton", list, settings.SetMusicEffects), 5).GetComponent<Image>();
@@ -30,7 +30,7 @@ public static class GamePageHud
         settings.toggleButtonOff = new Sprite();
         settings.noInternetDialog = SceneKit.Make("NoInternetDialogGame", null, typeof(RectTransform));
         var noNet = SceneKit.Make("NoInternetPopup", settings.noInternetDialog.transform, typeof(RectTransform), typeof(Image));
-        Text("NoInternetText", noNet.transform, lok, 17);
+        SceneKit.Text("NoInternetText", noNet.transform, lok, 17);
         Labeled(lok, SceneKit.Button("GameNoInternetOkButton", noNet.transform, () => noNet.SetActive(false)), 44);
         noNet.SetActive(false);
 
@@ -59,13 +59,7 @@ public static class GamePageHud
 
     static Button Labeled(xmlParser lok, Button b, int xmlIndex)
     {
-        Text("Label", b.transform, lok, xmlIndex);
+        SceneKit.Text("Label", b.transform, lok, xmlIndex);
         return b;
-    }
-
-    static void Text(string name, Transform parent, xmlParser lok, int xmlIndex)
-    {
-        var t = SceneKit.Make(name, parent, typeof(RectTransform), typeof(Text));
-        lok.texts.Add(new xmlParser.Texts { description = name, textTransform = t.transform, xmlIndex = xmlIndex });
     }
 }

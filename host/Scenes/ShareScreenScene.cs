@@ -20,25 +20,25 @@ public static class ShareScreenScene
         Labeled(lok, SceneKit.Button("HomeButton", content.transform, gpc.ClickedOnHomeOptionButton), 30);
         Labeled(lok, SceneKit.Button("PlayAgainButton", content.transform, gpc.ClickedOnPlayAgainButton), 29);
         Labeled(lok, SceneKit.Button("ShareButton", content.transform, gpc.ClickedOnShareButton), 7);
-        Label("Header", kont.transform, lok, 38);
+        SceneKit.Text("Header", kont.transform, lok, 38);
         Labeled(lok, SceneKit.Button("WallpaperButton", kont.transform, gpc.ClickedOnSetAsWallpaperButton), 31);
         var next = SceneKit.Make("NextHolder", kont.transform, typeof(RectTransform));
         SceneKit.Make("NextShadow", next.transform, typeof(RectTransform), typeof(Image));
         gpc.NextButton = SceneKit.Button("NextButton", next.transform, gpc.ClickedOnNextGameButton).gameObject;
         SceneKit.Make("Sprite", gpc.NextButton.transform, typeof(RectTransform), typeof(Image));
-        Label("Label", gpc.NextButton.transform, lok, 28);
+        SceneKit.Text("Label", gpc.NextButton.transform, lok, 28);
 
         gpc.NativeFullScreenObject = SceneKit.Make("NativeFullScreen", null, typeof(RectTransform));
         var overlay = SceneKit.Make("NativeOverlay", gpc.NativeFullScreenObject.transform, typeof(RectTransform), typeof(Image));
-        Label("InstallLabel", SceneKit.Button("InstallButton", overlay.transform, gpc.ClickedOnInstall).transform, lok, 33);
-        Label("TapToContinueLabel", SceneKit.Button("TapToContinueButton", overlay.transform, gpc.ClickedOnTapToContinue).transform, lok, 32);
+        SceneKit.Text("InstallLabel", SceneKit.Button("InstallButton", overlay.transform, gpc.ClickedOnInstall).transform, lok, 33);
+        SceneKit.Text("TapToContinueLabel", SceneKit.Button("TapToContinueButton", overlay.transform, gpc.ClickedOnTapToContinue).transform, lok, 32);
         overlay.SetActive(false);
 
         gpc.RateDialog = SceneKit.Make("RateDialog", null, typeof(RectTransform), typeof(Image));
         var rate = gpc.RateDialog;
-        Label("RateQuestion", rate.transform, lok, 45);
-        Label("RateLabel", SceneKit.Button("RateButton", rate.transform, () => { Komunikacija._instance.Rate(); rate.SetActive(false); }).transform, lok, 6);
-        Label("CancelLabel", SceneKit.Button("CancelButton", rate.transform, () => rate.SetActive(false)).transform, lok, 46);
+        SceneKit.Text("RateQuestion", rate.transform, lok, 45);
+        SceneKit.Text("RateLabel", SceneKit.Button("RateButton", rate.transform, () => { Komunikacija._instance.Rate(); rate.SetActive(false); }).transform, lok, 6);
+        SceneKit.Text("CancelLabel", SceneKit.Button("CancelButton", rate.transform, () => rate.SetActive(false)).transform, lok, 46);
         rate.SetActive(false);
     }
 
@@ -46,12 +46,6 @@ public static class ShareScreenScene
     static void Labeled(xmlParser lok, Button b, int xmlIndex)
     {
         SceneKit.Make("Icon", b.transform, typeof(RectTransform), typeof(Image));
-        Label("Label", b.transform, lok, xmlIndex);
-    }
-
-    static void Label(string name, Transform parent, xmlParser lok, int xmlIndex)
-    {
-        var t = SceneKit.Make(name, parent, typeof(RectTransform), typeof(Text));
-        lok.texts.Add(new xmlParser.Texts { description = name, textTransform = t.transform, xmlIndex = xmlIndex });
+        SceneKit.Text("Label", b.transform, lok, xmlIndex);
     }
 }
