@@ -5,14 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 12 (activity bridge), 13 (notifications), 14 (progress).
-public class BridgeTests : System.IDisposable
+public class BridgeTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
     static bool Logged(string line)
     {
         return Engine.Log.Contains(line);

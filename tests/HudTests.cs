@@ -4,25 +4,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Jobs 6 (game helpers), 8 and 11 (the in-game settings panel, opened by its button or back).
-public class HudTests : System.IDisposable
+public class HudTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
-    // From the gallery like a player: slika1 (4 x 4 pieces), Play, the loading and tray animation.
-    static Puzzle Play()
-    {
-        Game.Setup(TestData.NewDir());
-        Game.Boot();
-        Game.Click("slika1");
-        Game.Click("PlayButton");
-        Game.Run(3f);
-        return GameObject.Find("empty_LevelControl").GetComponent<Puzzle>();
-    }
-
     static bool Shown(string name)
     {
         return GameObject.Find(name) != null;
@@ -46,7 +29,7 @@ public class HudTests : System.IDisposable
     [Fact]
     public void HintCornersEdgesPreviewBackgroundAndReset()
     {
-        Puzzle puzzle = Play();
+        Puzzle puzzle = Play("slika1", 3, "RoundButton");
         PodesiScenu scena = PodesiScenu.instanca;
 
         // Hint: a copy of the first tray piece at its place for 1 s.
@@ -116,7 +99,7 @@ public class HudTests : System.IDisposable
     [Fact]
     public void InGameSettingsPanelOpensByMenuOrBackTogglesRatesSharesAndChangesPieces()
     {
-        Play();
+        Play("slika1", 3, "RoundButton");
         Game.Key("escape");
         Assert.True(Shown("SettingsGamePage"));
         Game.Key("escape");

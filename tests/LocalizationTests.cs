@@ -4,14 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Job 2: localization.
-public class LocalizationTests : System.IDisposable
+public class LocalizationTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
     // "ألغاز الصور" shaped and reversed for a left-to-right renderer.
     const string ArabicTitle = "\uFEAD\uFEEE\uFEBC\uFEDF\uFE8D \uFEAF\uFE8E\uFED0\uFEDF\uFE83";
 

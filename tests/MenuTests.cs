@@ -4,14 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 8 (settings, gallery menu), 9 (credits), 11 (hamburger menu, back and quit).
-public class MenuTests : System.IDisposable
+public class MenuTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
     static GameObject Find(string name)
     {
         return GameObject.Find(name);

@@ -6,28 +6,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Jobs 5 (play a puzzle), 7 (save and resume), 16 (tray release), 18 (tray container slider).
-public class PuzzleTests : System.IDisposable
+public class PuzzleTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
-    // From the gallery like a player: the picture's tile, the level on the start menu's slider,
-    // round or straight pieces, Play; then the 2 s loading and the 1 s tray animation.
-    static Puzzle Play(string picture, int level, string piecesButton)
-    {
-        Game.Setup(TestData.NewDir());
-        Game.Boot();
-        Game.Click(picture);
-        GameObject.Find("StartMenuChoose").GetComponent<StartMenuChooseController>()._slider.value = level;
-        Game.Click(piecesButton);
-        Game.Click("PlayButton");
-        Game.Run(3f);
-        return GameObject.Find("empty_LevelControl").GetComponent<Puzzle>();
-    }
-
     static Transform Piece(string name)
     {
         return GameObject.Find(name).transform;

@@ -5,14 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 15 (screen helpers), 17 (phone picture).
-public class ScreenHelperTests : System.IDisposable
+public class ScreenHelperTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
     static T Add<T>(string name, params Type[] more) where T : Component
     {
         var types = new Type[more.Length + 1];

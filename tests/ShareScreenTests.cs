@@ -5,15 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // Job 10: the share screen after a solve.
-public class ShareScreenTests : System.IDisposable
+public class ShareScreenTests : GameTest
 {
     string dir;
-
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
 
     static string Scene()
     {

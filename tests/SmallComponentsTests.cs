@@ -3,14 +3,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Job 19: the small components (BuyDialog, DialogController, Dodaj, Provera, the Arabic text ones).
-public class SmallComponentsTests : System.IDisposable
+public class SmallComponentsTests : GameTest
 {
-    // No script may have thrown (the engine prints what it catches).
-    public void Dispose()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
     // "كتاب" shaped (kaf initial, teh medial, alef final, beh isolated) and reversed.
     const string Kitab = "\uFE8F\uFE8E\uFE98\uFEDB";
 

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using UnityEngine;
+using Xunit;
 
 public static class TestData
 {
@@ -49,5 +51,31 @@ public static class TestData
         string dir = Path.Combine(Path.GetTempPath(), "puzzle-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         return dir;
+    }
+}
+
+/// <summary>
+/// Base of the test classes: after each test no script may have thrown (the engine prints what it
+/// catches).
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    public void Dispose()
+    {
+        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
+    }
+
+    // From the gallery like a player: the picture's tile, the level on the start menu's slider,
+    // round or straight pieces, Play; then the 2 s loading and the 1 s tray animation.
+    protected static Puzzle Play(string picture, int level, string piecesButton)
+    {
+        Game.Setup(TestData.NewDir());
+        Game.Boot();
+        Game.Click(picture);
+        GameObject.Find("StartMenuChoose").GetComponent<StartMenuChooseController>()._slider.value = level;
+        Game.Click(piecesButton);
+        Game.Click("PlayButton");
+        Game.Run(3f);
+        return GameObject.Find("empty_LevelControl").GetComponent<Puzzle>();
     }
 }
