@@ -24,6 +24,7 @@ public static class Program
                 break;
             }
         }
+        PlayerPrefs.Save();
         return 0;
     }
 

@@ -1034,6 +1034,7 @@ public class Puzzle : MonoBehaviour
 
         if (PodesiScenu.SetPhoneImage == false && PlayerPrefs.GetString("Sastavljena" + nazSl, "gubitak") == "gubitak")
         {
+            Progress.ResiSliku(nazSl);
         }
 
         if (PlayerPrefs.GetString("Effect", "ON") == "ON" && !winSound.isPlaying)

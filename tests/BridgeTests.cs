@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -104,9 +105,9 @@ public class BridgeTests : GameTest
     [Fact]
     public void NotificationsAreReplacedDailyAndWeekly()
     {
-        Game.Setup(TestData.NewDir());
-        Game.Boot();
-        Game.Send("Localization", "ScheduleAllNotifs", null);
+        string dir = TestData.NewDir();
+        Console.SetIn(new StringReader("send Localization ScheduleAllNotifs\nsend Komunikacija PodesiJezik Arabic\nquit\n"));
+        Program.Main(new[] { "--data", dir });
 
         int un1 = Engine.Log.IndexOf("Android: UnSqueduleNotif(1000)");
         int un2 = Engine.Log.IndexOf("Android: UnSqueduleNotif(1001)");
@@ -115,6 +116,14 @@ public class BridgeTests : GameTest
         var texts = new[] { "A new puzzle is waiting for you!", "Time for a relaxing puzzle.", "Come back and finish your puzzle!" };
         Assert.Contains(Scheduled(1000)[0], texts);
         Assert.Contains(Scheduled(1001)[0], texts);
+
+        // The host's quit saved PlayerPrefs: a new start keeps the last daily text's number and is in Arabic.
+        int last = PlayerPrefs.GetInt("lastRandomNumberForDailyNotification");
+        Game.Setup(dir);
+        Assert.Equal(last, PlayerPrefs.GetInt("lastRandomNumberForDailyNotification"));
+        Game.Boot();
+        Game.Send("Localization", "ScheduleAllNotifs", null);
+        Assert.DoesNotContain(Scheduled(1000)[0], texts);
     }
 
     [Fact]
@@ -161,18 +170,18 @@ public class BridgeTests : GameTest
         string dir = TestData.NewDir();
         Game.Setup(dir);
         Game.Boot();
-        Progress.ResiSliku("slika3");
-        Progress.ResiSliku("slika3");
-        Progress.ResiSliku("slika50");
-        Assert.Equal("slika3;slika50;", PlayerPrefs.GetString("RESENE"));
-        PlayerPrefs.Save();
+        Progress.ResiSliku("3");
+        Progress.ResiSliku("3");
+        Progress.ResiSliku("50");
+        Assert.Equal("3;50;", PlayerPrefs.GetString("RESENE"));
+        Application.Quit();
 
         // A new run of the app reads them back at the gallery's start.
         Progress.ReseneSlike.Clear();
         Game.Setup(dir);
         Game.Boot();
-        Assert.True(Progress.SlikaResena("slika3"));
-        Assert.True(Progress.SlikaResena("slika50"));
-        Assert.False(Progress.SlikaResena("slika4"));
+        Assert.True(GameObject.Find("slika3").transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(Progress.SlikaResena("50"));
+        Assert.False(GameObject.Find("slika4").transform.GetChild(2).gameObject.activeSelf);
     }
 }

@@ -84,6 +84,7 @@ public class ShareScreenTests : GameTest
         Game.Click("HomeButton");
         Assert.Equal("02. GalleryPage", Scene());
         Assert.True(GameObject.Find("slika1").transform.GetChild(2).gameObject.activeSelf);
+        Assert.Equal("1;", PlayerPrefs.GetString("RESENE"));
         Assert.True(Shown("slika2"));
     }
 
@@ -131,6 +132,7 @@ public class ShareScreenTests : GameTest
 
         Game.Send("Komunikacija", "ShowNative", "zadnjiEkran");
         Game.Click("InstallButton");
+        Assert.Contains("Android: OpenNativeAdInterstitialAndroidStudio()", Engine.Log);
         Assert.False(Shown("NativeOverlay"));
         Assert.Equal("04. ShareScreen", Scene());
 

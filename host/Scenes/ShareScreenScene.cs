@@ -30,7 +30,7 @@ public static class ShareScreenScene
 
         gpc.NativeFullScreenObject = SceneKit.Make("NativeFullScreen", null, typeof(RectTransform));
         var overlay = SceneKit.Make("NativeOverlay", gpc.NativeFullScreenObject.transform, typeof(RectTransform), typeof(Image));
-        SceneKit.Text("InstallLabel", SceneKit.Button("InstallButton", overlay.transform, gpc.ClickedOnInstall).transform, lok, 33);
+        SceneKit.Text("InstallLabel", SceneKit.Button("InstallButton", overlay.transform, () => { Komunikacija._instance.OpenNativeAdInterstitial(); gpc.ClickedOnInstall(); }).transform, lok, 33);
         SceneKit.Text("TapToContinueLabel", SceneKit.Button("TapToContinueButton", overlay.transform, gpc.ClickedOnTapToContinue).transform, lok, 32);
         overlay.SetActive(false);
 

@@ -115,6 +115,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Engine.Print("Application.Quit");
+            PlayerPrefs.Save();
         }
     }
 
