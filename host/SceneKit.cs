@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -43,7 +44,16 @@ public static class SceneKit
     // A Text under parent, listed in lok with its XML node index.
     public static void Text(string name, Transform parent, xmlParser lok, int xmlIndex)
     {
+        lok.texts.Add(new xmlParser.Texts { description = name, textTransform = EnglishText(name, parent, xmlIndex), xmlIndex = xmlIndex });
+    }
+
+    // A Text under parent holding its English node's text, the scene's own starting text.
+    public static Transform EnglishText(string name, Transform parent, int xmlIndex)
+    {
         GameObject t = Make(name, parent, typeof(RectTransform), typeof(Text));
-        lok.texts.Add(new xmlParser.Texts { description = name, textTransform = t.transform, xmlIndex = xmlIndex });
+        XmlDocument english = new XmlDocument();
+        english.LoadXml(Resources.Load("Localization/English").ToString());
+        t.GetComponent<Text>().text = english.FirstChild.ChildNodes[xmlIndex].InnerText;
+        return t.transform;
     }
 }

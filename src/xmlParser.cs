@@ -142,8 +142,8 @@ public class xmlParser : MonoBehaviour
 
         float multiplikator = 1f;
 
-        // Load returns null for a missing resource, so aset.ToString() throws; Start guards this,
-        // but a direct call with an unknown language does not.
+        // Load returns null for a missing resource: Start runs this only for a language with a
+        // file, and VratiVelicinu and VratiMiTekst read English for one without.
         aset = (TextAsset)Resources.Load(pathToLocalizationFile + trenutni);
 
         XmlDocument xmlDoc = new XmlDocument();
@@ -325,14 +325,18 @@ public class xmlParser : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the scale attribute of node arg for the stored language; arg must be within the
-    /// root's child count.
+    /// Returns the scale attribute of node arg for the stored language (English when it has no
+    /// file); arg must be within the root's child count.
     /// </summary>
     public float VratiVelicinu(int arg)
     {
         float multiplikator = 1f;
 
         string trenutni = PlayerPrefs.GetString("currentLanguage", "English");
+        if (!Resources.Load(pathToLocalizationFile + trenutni))
+        {
+            trenutni = "English";
+        }
 
         aset = (TextAsset)Resources.Load(pathToLocalizationFile + trenutni);
 
@@ -347,12 +351,16 @@ public class xmlParser : MonoBehaviour
         return multiplikator;
     }
     /// <summary>
-    /// Returns node arg's text for the stored language, shaped for Arabic, for texts built at
-    /// runtime such as the share message.
+    /// Returns node arg's text for the stored language (English when it has no file), shaped for
+    /// Arabic, for texts built at runtime such as the share message.
     /// </summary>
     public string VratiMiTekst(int arg)
     {
         string trenutni = PlayerPrefs.GetString("currentLanguage", "English");
+        if (!Resources.Load(pathToLocalizationFile + trenutni))
+        {
+            trenutni = "English";
+        }
         aset = (TextAsset)Resources.Load(pathToLocalizationFile + trenutni);
 
         XmlDocument xmlDoc = new XmlDocument();

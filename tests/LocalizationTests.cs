@@ -87,6 +87,11 @@ public class LocalizationTests : GameTest
         Game.Send("Komunikacija", "PodesiJezik", "French");
         SceneManager.LoadScene("02. GalleryPage");
         Game.Run(1f);
-        Assert.Equal("", Shown("HeaderTitle"));
+        Assert.Equal("Jigsaw Puzzles", Shown("HeaderTitle"));
+        Assert.Equal(0.8f, Lok().VratiVelicinu(27));
+        Game.Click("ShareButton");
+        Assert.Contains("Android: ShareAppDefault(Try this jigsaw puzzle game!)", Engine.Log);
+        Game.Click("slika1");
+        Assert.Equal("Play with 16 round pieces", Object.FindObjectOfType<StartMenuChooseController>().AlwaysPlayText.text);
     }
 }

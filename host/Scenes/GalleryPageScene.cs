@@ -254,7 +254,7 @@ public static class GalleryPageScene
 
     static KeyValuePair<Transform, int> Label(string name, GameObject parent, int xmlIndex)
     {
-        var t = Make(name, parent.transform, typeof(RectTransform), typeof(Text)).transform;
+        var t = SceneKit.EnglishText(name, parent.transform, xmlIndex);
         return new KeyValuePair<Transform, int>(t, xmlIndex);
     }
 

@@ -14,8 +14,7 @@ public static class SplashPageScene
         lok.RoundFont = new Font();
         lok.RoundFontMaterijal = new Material();
         lok.texts = new xmlParser.TextElementList();
-        var title = SceneKit.Make("Title", null, typeof(RectTransform), typeof(Text));
-        lok.texts.Add(new xmlParser.Texts { description = "Title", textTransform = title.transform, xmlIndex = 0 });
+        SceneKit.Text("Title", null, lok, 0);
 
         SceneKit.Make("SceneLoader", null, typeof(SpriteRenderer), typeof(RotateSceneLoader));
     }
