@@ -333,6 +333,7 @@ public class PodesiScenu : MonoBehaviour {
                 }
             }
         }
+        PlayerPrefs.SetString("LoadGame", "Yes");
         PlayerPrefs.Save();
     }
 

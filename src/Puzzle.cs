@@ -321,7 +321,10 @@ public class Puzzle : MonoBehaviour
             clickedOn = RaycastFunct(Input.mousePosition);
             // A press on the tray container "Kontejner" drags it (PomerajSlajder follows pomeramo).
             pomeraj = clickedOn == "Kontejner";
-            offsetBack = GameObject.Find("Kontejner").transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if (pomeraj)
+            {
+                offsetBack = GameObject.Find("Kontejner").transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            }
         }
 
         if (pomeraj)

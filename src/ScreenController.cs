@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -54,7 +55,9 @@ public class ScreenController : MonoBehaviour
 
     public void ClickedOnEdgesButton()
     {
-        PodesiScenu.instanca.edgesActive = !PodesiScenu.instanca.edgesActive;
+        // A tap shows only the edge pieces, unless they already are the only loose ones shown.
+        List<string> saStrane = GameObject.Find("empty_LevelControl").GetComponent<Puzzle>().saStrane;
+        PodesiScenu.instanca.edgesActive = !PodesiScenu.instanca.edgesActive || GameObject.FindGameObjectsWithTag("PuzzlePiece").Any(k => k.GetComponent<BoxCollider>().enabled && !saStrane.Contains(k.name));
         ShowAllPieces();
         if (PodesiScenu.instanca.edgesActive)
         {

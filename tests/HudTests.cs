@@ -59,6 +59,9 @@ public class HudTests : GameTest
         Assert.True(scena.edgesActive && !scena.cornersActive);
         Assert.False(Shown("CornersButton"));
         Assert.Equal(12, Visible().Length);
+        // One tap on Edges: only the loose edge pieces.
+        Game.Click("EdgesButton");
+        Assert.Equal(puzzle.saStrane.Except(puzzle.ivica).OrderBy(n => n), Visible());
         // The rest of the border placed: the edges button goes too.
         foreach (string s in puzzle.saStrane.Except(puzzle.ivica).ToList())
         {
@@ -72,6 +75,7 @@ public class HudTests : GameTest
         Game.Click("PreviewButton");
         Assert.Equal(1f, ispod.color.a);
         Assert.False(Shown("HudBar") || Shown("HintButton") || Shown("PiecesHolder"));
+        Game.Click("pozadina1");
         Game.Click("PreviewBackButton");
         Assert.Equal(0.3f, ispod.color.a, 3);
         Assert.True(Shown("HudBar") && Shown("MenuButton") && Shown("HintButton") && Shown("PiecesHolder"));

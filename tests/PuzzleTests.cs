@@ -93,6 +93,14 @@ public class PuzzleTests : GameTest
             Assert.Equal(new Vector2(0.03125f - (i % 3) / 16f, 10 / 16f + 0.03125f + (i / 3) / 16f), m.GetTextureOffset("_DecalTex"));
             Assert.Equal(i, piece.GetComponent<PuzzlePiece>().redniBroj);
         }
+
+        // The in-game settings' Gallery button: back to the gallery, the saved game dropped.
+        Game.Click("SaveButton");
+        Game.Click("MenuButton");
+        Game.Click("GameGalleryButton");
+        Game.Run(3f);
+        Assert.Equal("02. GalleryPage", SceneManager.GetActiveScene().name);
+        Assert.Equal("No", PlayerPrefs.GetString("LoadGame"));
     }
 
     [Fact]
@@ -110,10 +118,8 @@ public class PuzzleTests : GameTest
         Assert.Equal(loose, PlayerPrefs.GetString("par_003" + loose));
         Assert.True(PlayerPrefs.GetString("RESENE") == "slika2" && PlayerPrefs.GetString("Mode") == "ravne" && PlayerPrefs.GetInt("PuzzleLEvel") == 1);
 
-        PlayerPrefs.SetString("LoadGame", "Yes");
-        SceneManager.LoadScene("03. GamePage");
-        Game.Run(3f);
-        puzzle = GameObject.Find("empty_LevelControl").GetComponent<Puzzle>();
+        // Quit, a new start, the same picture, Play.
+        puzzle = Play("slika1", 1, "StraightButton", Application.persistentDataPath);
         Assert.True(Vector3.Distance(new Vector3(target.x, target.y, 1.6f), Piece(placed).position) < 1e-4f);
         Assert.False(Piece(placed).GetComponent<BoxCollider>().enabled || puzzle.dictionary.ContainsKey(placed));
         Assert.Null(Piece(placed).parent.parent);
@@ -166,8 +172,11 @@ public class PuzzleTests : GameTest
     {
         Puzzle puzzle = Play("slika1", 1, "RoundButton");
         Transform kontejner = GameObject.Find("Kontejner").transform, slider = GameObject.Find("ImgSlider").transform;
+        Transform piece = puzzle.piecesHolder.transform.GetChild(0).GetChild(0);
+        float x = piece.position.x;
         Game.Drag("Kontejner", 0f, -3.85f);
         Assert.Equal(0f, kontejner.position.x, 3);
+        Assert.Equal(x - 2f, piece.position.x, 3);
         Assert.Equal(0f, slider.position.x, 3);
         Game.Drag("Kontejner", -1f, -3.85f);
         Assert.Equal(-1f, kontejner.position.x, 3);
@@ -175,6 +184,8 @@ public class PuzzleTests : GameTest
         Game.Drag("Kontejner", -3f, -3.85f);
         Assert.Equal(puzzle.granica_desno, kontejner.position.x);
         Assert.Equal(puzzle.krajnjaPozZaSkrol, slider.position.x);
+        // The tray's trigger moves along, so the piece is still in the tray.
+        Assert.NotNull(piece.GetComponent<Rigidbody>());
         Game.Drag("Kontejner", 3f, -3.85f);
         Assert.Equal(puzzle.granica_levo, kontejner.position.x);
         Assert.Equal(puzzle.pocetnaPozZaSkrol, slider.position.x);

@@ -66,10 +66,12 @@ public abstract class GameTest : IDisposable
     }
 
     // From the gallery like a player: the picture's tile, the level on the start menu's slider,
-    // round or straight pieces, Play; then the 2 s loading and the 1 s tray animation.
-    protected static Puzzle Play(string picture, int level, string piecesButton)
+    // round or straight pieces, Play; then the 2 s loading and the 1 s tray animation. With dir: a new
+    // start on that data folder.
+    protected static Puzzle Play(string picture, int level, string piecesButton, string dir = null)
     {
-        Game.Setup(TestData.NewDir());
+        string fresh = TestData.NewDir();
+        Game.Setup(dir ?? fresh);
         Game.Boot();
         Game.Click(picture);
         GameObject.Find("StartMenuChoose").GetComponent<StartMenuChooseController>()._slider.value = level;

@@ -26,6 +26,7 @@ public static class GamePageHud
         Labeled(lok, SceneKit.Button("GameShareButton", list, settings.ClickedOnShareApp), 7);
         Labeled(lok, SceneKit.Button("GameMoreAppsButton", list, settings.ClickedOnMoreApps), 8);
         Labeled(lok, SceneKit.Button("GameRateButton", list, settings.ClickedOnRate), 6);
+        Labeled(lok, SceneKit.Button("GameGalleryButton", list, podesi.RunNewScene), 2);
         settings.toggleButtonOn = new Sprite();
         settings.toggleButtonOff = new Sprite();
         settings.noInternetDialog = SceneKit.Make("NoInternetDialogGame", null, typeof(RectTransform));

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // "03. GamePage": the puzzle (empty_LevelControl with Puzzle and PomerajSlajder, the piece prefab),
-// the board objects, the tray (PuzzleHolderCanvas child 0) with its trigger, the tray container and
-// its slider, the scene controller and localization; GamePageHud adds the HUD.
+// the board objects, the tray container (PuzzleHolderCanvas child 0) carrying the tray and its
+// trigger, its slider, the scene controller and localization; GamePageHud adds the HUD.
 // World layout (camera size 5.5): the board around (0, 1.5) above, the tray below y -2.2.
 public static class GamePageScene
 {
@@ -16,7 +16,7 @@ public static class GamePageScene
 
         var lok = SceneKit.Make("Localization", null, typeof(xmlParser)).GetComponent<xmlParser>();
         lok.texts = new xmlParser.TextElementList();
-        SceneKit.Make("SetSettings", null, typeof(PodesiScenu));
+        SceneKit.Make("SetSettings", null, typeof(PodesiScenu)).GetComponent<PodesiScenu>().ChangeScene = "02. GalleryPage";
 
         // Background, the board's area (Puzzle scales it per aspect ratio), its frame, the faded picture.
         var pozadina1 = SceneKit.Make("pozadina1", null, typeof(MeshRenderer));
@@ -28,10 +28,16 @@ public static class GamePageScene
         frame.transform.position = new Vector3(0f, 1.5f, 0f);
         var ispod = SceneKit.Make("slika_ispod", null, typeof(MeshRenderer));
 
+        // The tray container (PomerajSlajder moves it) carries the tray and its trigger; it is hit
+        // behind the pieces and in front of the trigger.
+        var holderCanvas = SceneKit.Make("PuzzleHolderCanvas", null, typeof(RectTransform), typeof(Canvas));
+        var kontejner = SceneKit.Make("Kontejner", holderCanvas.transform);
+        kontejner.transform.position = new Vector3(2f, -3.85f, -1.45f);
+        SceneKit.Tap(kontejner, 12f, 3.3f);
+
         // The tray: its width (sizeDelta.x) holds the rows of pieces (PuzzlePieceData), scaled to
         // fit below the board; pieces sit at z -1.
-        var holderCanvas = SceneKit.Make("PuzzleHolderCanvas", null, typeof(RectTransform), typeof(Canvas));
-        var holder = SceneKit.Make("PiecesHolder", holderCanvas.transform, typeof(RectTransform), typeof(ScrollRect));
+        var holder = SceneKit.Make("PiecesHolder", kontejner.transform, typeof(RectTransform), typeof(ScrollRect));
         holder.transform.position = new Vector3(-2.8f, -2.55f, -1f);
         holder.transform.localScale = new Vector3(0.003f, 0.003f, 1f);
         holder.GetComponent<RectTransform>().sizeDelta = new Vector2(1900f, 1000f);
@@ -40,17 +46,13 @@ public static class GamePageScene
         scroll.vertical = false;
 
         // The tray's trigger: its front face at the pieces' centres, so a piece is hit before it.
-        var tray = SceneKit.Make("PuzzleTray", null, typeof(PovecajKomponentu));
+        var tray = SceneKit.Make("PuzzleTray", kontejner.transform, typeof(PovecajKomponentu));
         tray.transform.position = new Vector3(0f, -3.85f, 4f);
         var trigger = tray.AddComponent<BoxCollider>();
         trigger.size = new Vector3(6.4f, 3.3f, 10f);
         trigger.isTrigger = true;
 
-        // The tray container and its slider (PomerajSlajder): the container is hit behind the
-        // pieces and in front of the trigger.
-        var kontejner = SceneKit.Make("Kontejner");
-        kontejner.transform.position = new Vector3(2f, -3.85f, -1.45f);
-        SceneKit.Tap(kontejner, 12f, 3.3f);
+        // The container's slider, moved in proportion (PomerajSlajder).
         var slider = SceneKit.Make("ImgSlider", null, typeof(SpriteRenderer));
         slider.transform.position = new Vector3(-2.5f, -5.3f, 0f);
 
