@@ -1,18 +1,15 @@
-using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 // Jobs 15 (screen helpers), 17 (phone picture).
 public class ScreenHelperTests : GameTest
 {
-    static T Add<T>(string name, params Type[] more) where T : Component
+    static Transform Find(string name)
     {
-        var types = new Type[more.Length + 1];
-        more.CopyTo(types, 0);
-        types[more.Length] = typeof(T);
-        return SceneKit.Make(name, null, types).GetComponent<T>();
+        return GameObject.Find(name).transform;
     }
 
     [Fact]
@@ -20,7 +17,11 @@ public class ScreenHelperTests : GameTest
     {
         string dir = TestData.NewDir();
         Game.Setup(dir);
-        Game.Boot();
+        SceneManager.LoadScene("01. SplashPage");
+        Game.Run(1f);
+        Assert.InRange(Find("SceneLoader").GetComponent<SpriteRenderer>().color.a, 0.19f, 1f);
+        SceneManager.LoadScene("02. GalleryPage");
+        Game.Run(3f);
         foreach (string f in new[] { "/Pictures", "/Thumbs", "/Licence" })
         {
             Assert.True(Directory.Exists(dir + Podesavanja.ime_foldera + f));
@@ -29,33 +30,21 @@ public class ScreenHelperTests : GameTest
         Assert.Equal(new Vector3(2.8125f, 5f, -10f), Podesavanja.Gornje_Desno_Cose);
         Assert.Equal(new Vector3(-2.8125f, 5f, 0f), Podesavanja.Gornje_Levo_Cose);
 
-        var cam = Camera.main;
-        Add<zalepiLevo>("PinLeft").GlavnaKameran = cam;
-        Add<zalepiDesno>("PinRight").GlavnaKameran = cam;
-        Add<zalepiLevoSideMenu>("PinMenu").GlavnaKameran = cam;
-        Add<zalepiLevoSideMenuDugmice>("PinMenuButtons").GlavnaKameran = cam;
-        var fit = Add<BoxColiderSizeFitter>("Fit", typeof(RectTransform), typeof(BoxCollider));
-        var banner = Add<BoxColiderSizeFitterBanner>("Banner", typeof(RectTransform), typeof(BoxCollider));
-        ((RectTransform)fit.transform).sizeDelta = new Vector2(300f, 80f);
-        ((RectTransform)banner.transform).sizeDelta = new Vector2(300f, 80f);
-        var loader = Add<RotateLoader>("Spinner");
-        var fade = Add<RotateSceneLoader>("Fade", typeof(SpriteRenderer));
-        var granica = Add<Granica>("Granica");
-        granica.transform.position = new Vector3(1f, 2f, 3f);
-        Game.Frame();
-        Screen.SetResolution(1200, 1920, false);
-        Game.Run(3f);
+        // Pinned to the screen edges (half width 2.8125), the quit buttons' colliders fitted.
+        Assert.Equal(2.0125f, Find("WiFiButton").position.x, 4);
+        Assert.Equal(-1.8125f, Find("SettingsMenu").position.x, 4);
+        Assert.Equal(-2.6125f, Find("SettingsPanel").position.x, 4);
+        Game.Key("escape");
+        Assert.Equal(300f, Find("QuitYesButton").GetComponent<BoxCollider>().size.x);
+        Assert.Equal(150f, Find("QuitNoButton").GetComponent<BoxCollider>().center.x);
+        Game.Click("QuitNoButton");
+        Assert.Null(GameObject.Find("QuitDialog"));
 
-        Assert.Equal(-2.0125f, GameObject.Find("PinLeft").transform.position.x, 4);
-        Assert.Equal(2.0125f, GameObject.Find("PinRight").transform.position.x, 4);
-        Assert.Equal(-1.8125f, GameObject.Find("PinMenu").transform.position.x, 4);
-        Assert.Equal(-2.6125f, GameObject.Find("PinMenuButtons").transform.position.x, 4);
-        Assert.Equal(300f, fit.GetComponent<BoxCollider>().size.x);
-        Assert.Equal(150f, banner.GetComponent<BoxCollider>().center.x);
-        Assert.InRange(loader.transform.eulerAngles.z, 140f, 160f);
-        float alpha = fade.GetComponent<SpriteRenderer>().color.a;
-        Assert.InRange(alpha, 0.19f, 1f);
-        Assert.Equal(new Vector3(1f, 2f, 3f), granica.transform.position);
+        Game.Click("slika51");
+        Game.Run(0.2f);
+        Assert.InRange(Find("LoadingButton").eulerAngles.z, 5f, 15f);
+        Screen.SetResolution(1200, 1920, false);
+        Game.Run(1f);
         Assert.Equal(new Vector2(1200f, 1920f), Resize.ScreenSize);
     }
 
@@ -79,6 +68,7 @@ public class ScreenHelperTests : GameTest
             Assert.Equal(b.r, Podesavanja.myAspectRatio);
             Assert.Equal(b.scale, Podesavanja.puzzleScaleSize);
             Assert.Equal(b.spacing, LoaderSlicica.Loader.puzzleHolder.GetComponent<GridLayoutGroup>().spacing.x);
+            Assert.Equal(0.8f - 5f * b.w / b.h, Find("HamburgerMenuIcon").position.x, 4);
         }
     }
 

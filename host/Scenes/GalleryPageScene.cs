@@ -174,6 +174,22 @@ public static class GalleryPageScene
         SceneKit.Tap(wifi, 0.6f, 0.6f);
         wifi.transform.position = new Vector3(2.2f, 4.5f, 0f);
 
+        // Screen helpers: the menu icon and WiFiButton pinned to the left and right screen edges, the
+        // settings menu and its buttons' holder to the left edge, the quit buttons' colliders fitted
+        // to their rects (No's pivot on its left edge, for the banner fitter), the loading spinner.
+        gallery.hamburgerMenuButton.AddComponent<zalepiLevo>().GlavnaKameran = gallery.mainCamera;
+        wifi.AddComponent<zalepiDesno>().GlavnaKameran = gallery.mainCamera;
+        settings.gameObject.AddComponent<zalepiLevoSideMenu>().GlavnaKameran = gallery.mainCamera;
+        sp.AddComponent<zalepiLevoSideMenuDugmice>().GlavnaKameran = gallery.mainCamera;
+        ((RectTransform)yes.transform).sizeDelta = new Vector2(300f, 150f);
+        yes.AddComponent<BoxColiderSizeFitter>();
+        var noRect = (RectTransform)no.transform;
+        noRect.sizeDelta = new Vector2(300f, 150f);
+        noRect.pivot = new Vector2(0f, 0.5f);
+        noRect.localPosition = new Vector3(50f, 0f, 0f);
+        no.AddComponent<BoxColiderSizeFitterBanner>();
+        gallery.loadingButton.AddComponent<RotateLoader>();
+
         var preview = SceneKit.Make("PrevewSlike", null, typeof(MeshRenderer), typeof(Postavi));
         preview.transform.position = new Vector3(0f, 0f, 5f);
 

@@ -26,6 +26,7 @@ public static class GamePageScene
         pozadina2.transform.position = new Vector3(0f, 0.9f, 0f);
         var frame = SceneKit.Make("Frame");
         frame.transform.position = new Vector3(0f, 1.5f, 0f);
+        frame.AddComponent<Granica>();
         var ispod = SceneKit.Make("slika_ispod", null, typeof(MeshRenderer));
 
         // The tray: its width (sizeDelta.x) holds the rows of pieces (PuzzlePieceData), scaled to
