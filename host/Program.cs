@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// dotnet run --project host [--data DIR] [--screen WxH] [--content DIR]
-/// (or PUZZLE_DATA, PUZZLE_SCREEN, PUZZLE_CONTENT). Reads one command a line from standard input.
+/// dotnet run --project host [--data DIR] [--screen WxH] [--content DIR] [--net off]
+/// (or PUZZLE_DATA, PUZZLE_SCREEN, PUZZLE_CONTENT, PUZZLE_NET). Reads one command a line from standard input.
 /// </summary>
 public static class Program
 {
@@ -15,6 +15,7 @@ public static class Program
         string content = Setting(args, "--content", "PUZZLE_CONTENT");
         string[] wh = screen.Split('x');
         Game.Setup(Path.GetFullPath(data), int.Parse(wh[0]), int.Parse(wh[1]), content == null ? null : Path.GetFullPath(content));
+        Game.Net(Setting(args, "--net", "PUZZLE_NET") != "off");
         Game.Boot();
         string line;
         while ((line = Console.ReadLine()) != null)

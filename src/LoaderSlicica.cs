@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -72,6 +73,46 @@ public class LoaderSlicica : MonoBehaviour
 
         zavrsenoKreiranjeElemenata = true;
         Camera.main.GetComponent<GalleryScene>().StartCoroutine("SetujZakljucane");
+        StartCoroutine("SkiniSlicice");
+    }
+
+    /// <summary>
+    /// Downloads the small pictures missing from Thumbs, with the downloading screen over the gallery.
+    /// Offline the requests fail and the screen stays until its ContinueButton.
+    /// </summary>
+    IEnumerator SkiniSlicice()
+    {
+        foreach (Transform slika in puzzleHolder.transform)
+        {
+            int broj = int.Parse(slika.name.Substring("slika".Length));
+            if (broj >= prvaSkinuta && !File.Exists(PutanjaSlicice(broj)))
+            {
+                downloadingScreen.SetActive(true);
+                Header.SetActive(false);
+                WWW www = new WWW(Podesavanja.urlMaleSlikeArray[broj - prvaSkinuta]);
+                yield return www;
+                if (www.error == null)
+                {
+                    File.WriteAllBytes(PutanjaSlicice(broj), www.bytes);
+                    PostaviSlicicu(slika.gameObject, www.texture);
+                }
+            }
+        }
+        if (downloadingScreen.activeSelf && Podesavanja.IsOnline())
+        {
+            downloadingScreen.SetActive(false);
+            Header.SetActive(true);
+        }
+    }
+
+    string PutanjaSlicice(int broj)
+    {
+        return Application.persistentDataPath + Podesavanja.ime_foldera + Podesavanja.ime_foldera_thumbs + "/pic_" + broj + ".jpg";
+    }
+
+    void PostaviSlicicu(GameObject slika, Texture2D tekstura)
+    {
+        slika.transform.GetChild(0).GetComponent<Image>().sprite = Sprite.Create(tekstura, new Rect(0, 0, tekstura.width, tekstura.height), new Vector2(0.5f, 0.5f));
     }
 
     List<int> BrojeviSlika()
@@ -100,7 +141,15 @@ public class LoaderSlicica : MonoBehaviour
 
         GameObject slika = Dete(puzzleHolder, "slika" + broj);
         slika.AddComponent<BoxCollider>().size = new Vector3(velicina.x, velicina.y, 1f);
-        Dete(slika, "Slicica");
+        Dete(slika, "Slicica").AddComponent<Image>();
+        if (broj <= brojUgradjenih)
+        {
+            PostaviSlicicu(slika, Resources.Load<Texture2D>("PuzlleImages/LargeImages/slika" + broj));
+        }
+        else if (File.Exists(PutanjaSlicice(broj)))
+        {
+            PostaviSlicicu(slika, GalleryPhotoContainer.LoadJPG(PutanjaSlicice(broj)));
+        }
         Dete(slika, "Okvir");
         Dete(slika, "Reseno").SetActive(false);
         GameObject katanac = Dete(slika, "Locked" + broj);

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 1 (game starts), 3 (gallery), 4 (start menu).
@@ -54,7 +55,9 @@ public class GalleryTests
             Transform tile = GameObject.Find("slika" + n).transform;
             Assert.Equal("Locked" + n, tile.GetChild(3).name);
             Assert.False(tile.GetChild(2).gameObject.activeSelf);
+            Assert.NotNull(tile.GetChild(0).GetComponent<Image>().sprite);
         }
+        Assert.False(Shown("DownloadingScreen"));
         Assert.False(File.Exists(Pic(1)));
 
         Game.Click("slika1");
@@ -90,18 +93,31 @@ public class GalleryTests
         NoErrors();
     }
 
+    // Offline the thumbnails wait behind the downloading screen and a picture keeps loading.
     [Fact]
     public void DownloadablePictureIsDownloadedThenPlayShows()
     {
-        Game.Setup(TestData.NewDir());
+        string dir = TestData.NewDir();
+        Game.Setup(dir);
+        Game.Net(false);
         Game.Boot();
+        Assert.True(Shown("DownloadingScreen") && !Shown("Header"));
+        Game.Click("ContinueButton");
+        Assert.True(Shown("Header") && !Shown("DownloadingScreen"));
+        Assert.Null(GameObject.Find("slika54").transform.GetChild(0).GetComponent<Image>().sprite);
         Game.Click("slika51");
         Assert.Equal("51", PlayerPrefs.GetString("NazivSlike"));
-        Assert.True(Shown("LoadingButton") && !Shown("PlayButton"));
+        Game.Run(1.5f);
+        Assert.True(Shown("LoadingButton") && !Shown("PlayButton") && !File.Exists(Pic(51)));
+        Game.Net(true);
         Game.Run(1.5f);
         Assert.True(File.Exists(Pic(51)));
         Assert.True(Shown("PlayButton") && !Shown("LoadingButton"));
         NoErrors();
+
+        Game.Setup(dir);
+        Game.Boot();
+        Assert.NotNull(GameObject.Find("slika54").transform.GetChild(0).GetComponent<Image>().sprite);
     }
 
     [Fact]

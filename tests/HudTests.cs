@@ -99,7 +99,7 @@ public class HudTests : GameTest
     [Fact]
     public void InGameSettingsPanelOpensByMenuOrBackTogglesRatesSharesAndChangesPieces()
     {
-        Play("slika1", 3, "RoundButton");
+        Play("slika1", 3, "StraightButton");
         Game.Key("escape");
         Assert.True(Shown("SettingsGamePage"));
         Game.Key("escape");
@@ -138,7 +138,7 @@ public class HudTests : GameTest
         Game.Click("GamePrivacyButton");
         Assert.Contains("OpenURL https://appmaker.example/privacy-policy/", Engine.Log);
 
-        // Change number of pieces: the gallery with the start menu open again.
+        // Change number of pieces (straight mode): the gallery with the start menu open again.
         Game.Click("ChangePiecesButton");
         Game.Run(3f);
         Assert.Equal("02. GalleryPage", SceneManager.GetActiveScene().name);

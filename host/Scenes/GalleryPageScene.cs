@@ -218,6 +218,7 @@ public static class GalleryPageScene
 
         var downloading = Make("DownloadingScreen", canvas, typeof(RectTransform), typeof(Image));
         SceneKit.Tap(downloading, 2000f, 2000f);
+        downloading.transform.localPosition = new Vector3(0f, 0f, -100f);
         Make("DownloadingPanel", downloading.transform, typeof(RectTransform), typeof(Text));
         SceneKit.Tap(Make("ContinueButton", downloading.transform, typeof(RectTransform)), 300f, 150f).transform.localPosition = new Vector3(0f, -300f, -10f);
         downloading.SetActive(false);

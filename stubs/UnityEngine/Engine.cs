@@ -122,7 +122,7 @@ namespace UnityEngine
             pendingScene = sceneName;
         }
 
-        // Destroys the scene (not DontDestroyOnLoad roots nor prefabs), runs the builder, then Awake and OnEnable for all.
+        // Destroys the scene (not DontDestroyOnLoad roots nor prefabs), runs the builder, then each component's Awake and at once its OnEnable.
         static void LoadNow(string scene)
         {
             foreach (GameObject go in objects.ToArray())
@@ -146,21 +146,11 @@ namespace UnityEngine
             {
                 building = false;
             }
-            List<MonoBehaviour> all = Live();
-            foreach (MonoBehaviour mb in all)
+            foreach (MonoBehaviour mb in Live())
             {
-                if (!mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy)
+                if (!mb.destroyed && mb.gameObject.activeInHierarchy)
                 {
-                    mb.awoken = true;
-                    Call(mb, "Awake", null);
-                }
-            }
-            foreach (MonoBehaviour mb in all)
-            {
-                if (mb.awoken && !mb.enableCalled && Runs(mb))
-                {
-                    mb.enableCalled = true;
-                    Call(mb, "OnEnable", null);
+                    Wake(mb);
                 }
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW (not Unity): file:// reads the file; http(s) is answered from a local content folder.
+// Stand-in for Unity's WWW (not Unity): file:// reads the file; http(s) is answered from a local content folder, or fails offline.
 using System;
 using System.IO;
 
@@ -33,6 +33,12 @@ namespace UnityEngine
             }
             else if (Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == "http" || uri.Scheme == "https"))
             {
+                // As on a device without a connection: an error and no bytes.
+                if (Application.internetReachability == NetworkReachability.NotReachable)
+                {
+                    error = "Cannot resolve destination host";
+                    return;
+                }
                 path = Path.Combine(contentFolder, uri.Host) + Uri.UnescapeDataString(uri.AbsolutePath);
             }
             else
