@@ -41,7 +41,7 @@ public class LoaderSlicica : MonoBehaviour
 
     void Awake()
     {
-        // Set before the scene's OnEnable calls, which already use the loader.
+        // Set on load, before the OnEnable of the objects after it and every Start, which use the loader.
         Loader = this;
         DontDestroyOnLoad(gameObject);
     }
