@@ -250,7 +250,7 @@ public class LoaderSlicica : MonoBehaviour
     /// </summary>
     public void CheckIfIsConnected()
     {
-        if (Podesavanja.IsOnline() && noInternetDialog != null)
+        if (Podesavanja.IsOnline())
         {
             noInternetDialog.transform.GetChild(0).gameObject.SetActive(false);
         }

@@ -12,13 +12,4 @@ public static class PlayerPrefsX
     {
         return PlayerPrefs.GetInt(name) == 1;
     }
-
-    public static bool GetBool(string name, bool defaultValue)
-    {
-        if (PlayerPrefs.HasKey(name))
-        {
-            return GetBool(name);
-        }
-        return defaultValue;
-    }
 }

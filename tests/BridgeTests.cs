@@ -23,8 +23,10 @@ public class BridgeTests : GameTest
         Game.Send("Komunikacija", "Ima_Net", "WIFI");
         Assert.True(Podesavanja.ima_net);
 
-        // SetLockedImage opens every tile at start: lock one again.
+        // SetLockedImage opens every tile at start: lock one again. Only "true" unlocks.
         GameObject.Find("slika49").transform.GetChild(3).gameObject.SetActive(true);
+        Game.Send("Komunikacija", "UnlockAllPuzzles", "TRUE");
+        Assert.True(GameObject.Find("slika49").transform.GetChild(3).gameObject.activeSelf);
         Game.Send("Komunikacija", "UnlockAllPuzzles", "true");
         Assert.True(PlayerPrefsX.GetBool("GamePurchased"));
         Assert.All(new[] { "slika1", "slika49", "slika54" }, n => Assert.False(GameObject.Find(n).transform.GetChild(3).gameObject.activeSelf));
@@ -103,9 +105,10 @@ public class BridgeTests : GameTest
     }
 
     [Fact]
-    public void NotificationsAreReplacedDailyAndWeekly()
+    public void NotificationsAreReplacedByWeekdayAndTheDailyTextIsNotRepeated()
     {
         string dir = TestData.NewDir();
+        DayOfWeek today = DateTime.Now.DayOfWeek;
         Console.SetIn(new StringReader("send Localization ScheduleAllNotifs\nsend Komunikacija PodesiJezik Arabic\nquit\n"));
         Program.Main(new[] { "--data", dir });
 
@@ -116,29 +119,6 @@ public class BridgeTests : GameTest
         var texts = new[] { "A new puzzle is waiting for you!", "Time for a relaxing puzzle.", "Come back and finish your puzzle!" };
         Assert.Contains(Scheduled(1000)[0], texts);
         Assert.Contains(Scheduled(1001)[0], texts);
-
-        // The host's quit saved PlayerPrefs: a new start keeps the last daily text's number and is in Arabic.
-        int last = PlayerPrefs.GetInt("lastRandomNumberForDailyNotification");
-        Game.Setup(dir);
-        Assert.Equal(last, PlayerPrefs.GetInt("lastRandomNumberForDailyNotification"));
-        Game.Boot();
-        Game.Send("Localization", "ScheduleAllNotifs", null);
-        Assert.DoesNotContain(Scheduled(1000)[0], texts);
-    }
-
-    [Fact]
-    public void NotificationDelaysFollowTheWeekdayAndDailyTextChanges()
-    {
-        Game.Setup(TestData.NewDir());
-        Game.Boot();
-        // The expectation is worked out from the same day the game saw (again if midnight passed between).
-        DayOfWeek today;
-        do
-        {
-            today = DateTime.Now.DayOfWeek;
-            Game.Send("Localization", "ScheduleAllNotifs", null);
-        }
-        while (DateTime.Now.DayOfWeek != today);
         int day = 86400;
         int weekly;
         switch (today)
@@ -150,17 +130,25 @@ public class BridgeTests : GameTest
             case DayOfWeek.Friday: weekly = 7 * day; break;
             default: weekly = 6 * day; break;
         }
-        Assert.Equal((today == DayOfWeek.Friday ? 3 * day : day).ToString(), Scheduled(1000)[1]);
-        Assert.Equal(weekly.ToString(), Scheduled(1001)[1]);
-
-        if (today != DayOfWeek.Friday)
+        // Worked out from the day the game saw, unless midnight passed during the run.
+        if (DateTime.Now.DayOfWeek == today)
         {
-            for (int i = 0; i < 5; i++)
-            {
-                string last = Scheduled(1000)[0];
-                Game.Send("Localization", "ScheduleAllNotifs", null);
-                Assert.NotEqual(last, Scheduled(1000)[0]);
-            }
+            Assert.Equal((today == DayOfWeek.Friday ? 3 * day : day).ToString(), Scheduled(1000)[1]);
+            Assert.Equal(weekly.ToString(), Scheduled(1001)[1]);
+        }
+
+        // The host's quit saved PlayerPrefs: a new start keeps the last daily text's number and is in Arabic.
+        int last = PlayerPrefs.GetInt("lastRandomNumberForDailyNotification");
+        Game.Setup(dir);
+        Assert.Equal(last, PlayerPrefs.GetInt("lastRandomNumberForDailyNotification"));
+        Game.Boot();
+        Game.Send("Localization", "ScheduleAllNotifs", null);
+        Assert.DoesNotContain(Scheduled(1000)[0], texts);
+        for (int i = 0; i < 5; i++)
+        {
+            string previous = Scheduled(1000)[0];
+            Game.Send("Localization", "ScheduleAllNotifs", null);
+            Assert.True(today == DayOfWeek.Friday || previous != Scheduled(1000)[0]);
         }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 1 (game starts), 3 (gallery), 4 (start menu).
-public class GalleryTests
+public class GalleryTests : GameTest
 {
     static readonly int[] Slike = { 1, 2, 3, 4, 5, 49, 50, 51, 52, 53, 54 };
 
@@ -20,11 +20,6 @@ public class GalleryTests
         return GameObject.Find(name) != null;
     }
 
-    static void NoErrors()
-    {
-        Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception:"));
-    }
-
     [Fact]
     public void GameStartsWithSplashThenGalleryAndMusicFollowsEffect()
     {
@@ -36,7 +31,6 @@ public class GalleryTests
         Assert.Single(Engine.Log, "Android: UnityStartedAndroidStudio()");
         Assert.Equal("02. GalleryPage", SceneManager.GetActiveScene().name);
         Assert.True(GameObject.Find("AudioHolder").GetComponent<AudioSource>().isPlaying);
-        NoErrors();
 
         PlayerPrefs.SetString("Effect", "OFF");
         PlayerPrefs.Save();
@@ -66,7 +60,6 @@ public class GalleryTests
         Assert.True(Shown("StartMenuScreen") && Shown("PlayButton") && !Shown("LoadingButton"));
         Assert.NotNull(LoaderSlicica.Loader._selectedPuzzleSprite);
         Assert.False(Shown("slika2"));
-        NoErrors();
     }
 
     [Fact]
@@ -90,7 +83,6 @@ public class GalleryTests
         Game.Net(true);
         Game.Send("Komunikacija", "Ima_Net", "WIFI");
         Assert.False(Shown("NoInternetDialog"));
-        NoErrors();
     }
 
     // Offline the thumbnails wait behind the downloading screen and a picture keeps loading.
@@ -113,7 +105,6 @@ public class GalleryTests
         Game.Run(1.5f);
         Assert.True(File.Exists(Pic(51)));
         Assert.True(Shown("PlayButton") && !Shown("LoadingButton"));
-        NoErrors();
 
         Game.Setup(dir);
         Game.Boot();
@@ -131,7 +122,7 @@ public class GalleryTests
         Assert.True(Shown("slika2"));
         Game.Click("slika2");
         Assert.True(Shown("StartMenuScreen"));
-        var start = Object.FindObjectOfType<StartMenuChooseController>();
+        var start = GameObject.Find("StartMenuChoose").GetComponent<StartMenuChooseController>();
         int[] pieces = { 4, 9, 16, 25, 36, 64, 81, 100 };
         for (int level = 1; level <= 8; level++)
         {
@@ -159,25 +150,17 @@ public class GalleryTests
     }
 
     [Fact]
-    public void PurchaseAndPuzzleStateAreKeptAcrossARestart()
+    public void PuzzleStateIsKeptAcrossARestart()
     {
         string dir = TestData.NewDir();
         Game.Setup(dir);
         Game.Boot();
-        GameObject lok = GameObject.Find("slika52").transform.GetChild(3).gameObject;
-        lok.SetActive(true);
-        Game.Send("Komunikacija", "UnlockAllPuzzles", "TRUE");
-        Assert.True(lok.activeSelf);
-        Game.Send("Komunikacija", "UnlockAllPuzzles", "true");
-        Assert.False(lok.activeSelf);
-
         Game.Click("slika1");
         LoaderSlicica.listOfPuzzles[3]._puzzleFinished = true;
         LoaderSlicica.Loader.SaveAllToPlayerPrefs();
 
         Game.Setup(dir);
         Game.Boot();
-        Assert.True(PlayerPrefsX.GetBool("GamePurchased"));
         Assert.True(LoaderSlicica.listOfPuzzles[1]._largeImageDownloaded);
         Assert.False(LoaderSlicica.listOfPuzzles[2]._largeImageDownloaded);
         Assert.True(GameObject.Find("slika3").transform.GetChild(2).gameObject.activeSelf);

@@ -92,6 +92,6 @@ public class LocalizationTests : GameTest
         Game.Click("ShareButton");
         Assert.Contains("Android: ShareAppDefault(Try this jigsaw puzzle game!)", Engine.Log);
         Game.Click("slika1");
-        Assert.Equal("Play with 16 round pieces", Object.FindObjectOfType<StartMenuChooseController>().AlwaysPlayText.text);
+        Assert.Equal("Play with 16 round pieces", GameObject.Find("StartMenuChoose").GetComponent<StartMenuChooseController>().AlwaysPlayText.text);
     }
 }

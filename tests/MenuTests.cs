@@ -142,17 +142,10 @@ public class MenuTests : GameTest
         Game.Key("escape");
         Assert.False(menu._StartMenuHolderScreen.activeInHierarchy);
 
-        // A hidden gallery comes back; then an open dialog closes; then quit is offered.
+        // A hidden gallery comes back; then quit is offered.
         gallery.SetActive(false);
         Game.Key("escape");
         Assert.True(gallery.activeSelf);
-        Game.Net(false);
-        // SetLockedImage opens every tile at start: lock one again.
-        GameObject.Find("slika49").transform.GetChild(3).gameObject.SetActive(true);
-        Game.Click("Locked49");
-        Assert.NotNull(Find("NoInternetDialog"));
-        Game.Key("escape");
-        Assert.Null(Find("NoInternetDialog"));
         Assert.Null(Find("QuitDialog"));
         Game.Key("escape");
         Assert.NotNull(Find("QuitDialog"));

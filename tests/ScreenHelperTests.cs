@@ -42,7 +42,8 @@ public class ScreenHelperTests : GameTest
 
         Game.Click("slika51");
         Game.Run(0.2f);
-        Assert.InRange(Find("LoadingButton").eulerAngles.z, 5f, 15f);
+        // Turned 5..15 degrees about z: the rotation's z is the sine of half the angle.
+        Assert.InRange(Find("LoadingButton").rotation.z, 0.043f, 0.131f);
         Screen.SetResolution(1200, 1920, false);
         Game.Run(1f);
         Assert.Equal(new Vector2(1200f, 1920f), Resize.ScreenSize);

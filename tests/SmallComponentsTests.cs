@@ -13,13 +13,13 @@ public class SmallComponentsTests : GameTest
     {
         Game.Setup(TestData.NewDir());
         Game.Boot();
-        var mesh = new GameObject("Text3d", typeof(TextMesh), typeof(Fix3dTextCS));
+        var mesh = SceneKit.Make("Text3d", null, typeof(TextMesh), typeof(Fix3dTextCS));
         mesh.GetComponent<Fix3dTextCS>().text = "كتاب 12";
-        var gui = new GameObject("GuiText", typeof(GUIText), typeof(FixGUITextCS));
+        var gui = SceneKit.Make("GuiText", null, typeof(GUIText), typeof(FixGUITextCS));
         gui.GetComponent<FixGUITextCS>().text = "بَيْت 3";
         gui.GetComponent<FixGUITextCS>().tashkeel = false;
         gui.GetComponent<FixGUITextCS>().hinduNumbers = false;
-        var example = new GameObject("Example", typeof(GUIText), typeof(SetArabicTextExample));
+        var example = SceneKit.Make("Example", null, typeof(GUIText), typeof(SetArabicTextExample));
         example.GetComponent<SetArabicTextExample>().text = "لَا";
         Game.Frame();
         Assert.Equal("\u0661\u0662 " + Kitab, mesh.GetComponent<TextMesh>().text);

@@ -53,7 +53,7 @@ namespace PuzzleData
             {
                 Transform roditelj = komadic.transform.parent;
                 float korak = 1.5f * razmak * scaleX * roditelj.localScale.x;
-                int uRedu = Mathf.Max(1, (int)(roditelj.parent.GetComponent<RectTransform>().sizeDelta.x / korak));
+                int uRedu = (int)(roditelj.parent.GetComponent<RectTransform>().sizeDelta.x / korak);
                 int i = roditelj.GetSiblingIndex();
                 return roditelj.parent.TransformPoint(new Vector3((i % uRedu) * korak, -(i / uRedu) * korak, 0.0f));
             }

@@ -17,17 +17,11 @@ namespace Malee
         public T this[int index]
         {
             get { return array[index]; }
-            set { array[index] = value; }
         }
 
         public void Add(T item)
         {
             array.Add(item);
-        }
-
-        public void Clear()
-        {
-            array.Clear();
         }
     }
 

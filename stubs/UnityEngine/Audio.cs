@@ -3,15 +3,12 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public float length;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public bool mute;
 
         public bool isPlaying { get; private set; }
 

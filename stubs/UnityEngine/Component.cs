@@ -10,12 +10,6 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public override string name
         {
             get { return gameObject.name; }
@@ -23,10 +17,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
         // Clears the engine state a MemberwiseClone copied from the original.
@@ -52,8 +42,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -92,14 +80,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Engine.StopRoutines(this, r => r.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, r => r.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopRoutines(this, r => r == routine); }
-        public void StopAllCoroutines() { Engine.StopRoutines(this, r => true); }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction
@@ -128,10 +108,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 }

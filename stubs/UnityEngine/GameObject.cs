@@ -13,11 +13,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -27,16 +22,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.objects.Add(this);
         }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return active; } }
 
@@ -101,31 +86,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
         }
 
         // Depth first, on active objects only.
@@ -196,12 +156,6 @@ namespace UnityEngine
                 }
             }
             return found.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] found = FindGameObjectsWithTag(tag);
-            return found.Length > 0 ? found[0] : null;
         }
 
         // A MeshRenderer and a BoxCollider of the mesh's size (a Plane is 10 x 0 x 10).

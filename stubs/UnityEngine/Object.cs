@@ -64,12 +64,6 @@ namespace UnityEngine
             return Clone(original, null, position, rotation, false);
         }
 
-        // As in Unity, the copy keeps the original's local position, rotation and scale under the new parent.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Clone(original, parent, Vector3.zero, Quaternion.identity, true);
-        }
-
         // Pending until the end of the frame (or t seconds later), as in Unity.
         public static void Destroy(Object obj)
         {
@@ -92,12 +86,6 @@ namespace UnityEngine
             {
                 go.keepOnLoad = true;
             }
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
         }
 
         // Objects and components of active scene objects.

@@ -10,23 +10,6 @@ namespace UnityEngine
         public bool isTrigger;
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
-        // The Rigidbody on this object or the nearest parent.
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; !(t is null); t = t.parent)
-                {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if (rb != null)
-                    {
-                        return rb;
-                    }
-                }
-                return null;
-            }
-        }
     }
 
     public class BoxCollider : Collider
@@ -47,7 +30,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
         public bool useGravity = true;
     }
 
@@ -172,7 +154,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }

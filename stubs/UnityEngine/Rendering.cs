@@ -14,16 +14,6 @@ namespace UnityEngine
         private Material shared;
         private bool instanced;
 
-        public Material sharedMaterial
-        {
-            get { return shared; }
-            set
-            {
-                shared = value;
-                instanced = false;
-            }
-        }
-
         // As in Unity, the first read makes this renderer its own copy of the shared material.
         public Material material
         {
@@ -129,29 +119,15 @@ namespace UnityEngine
             scales[name] = value;
         }
 
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 value;
-            return scales.TryGetValue(name, out value) ? value : new Vector2(1f, 1f);
-        }
-
         public void SetTextureOffset(string name, Vector2 value)
         {
             offsets[name] = value;
-        }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 value;
-            return offsets.TryGetValue(name, out value) ? value : new Vector2(0f, 0f);
         }
     }
 
     public enum TextureFormat
     {
-        ARGB32 = 5,
-        RGB24 = 3,
-        RGBA32 = 4
+        ARGB32 = 5
     }
 
     public class Texture : Object
@@ -206,11 +182,6 @@ namespace UnityEngine
             return true;
         }
 
-        public Color[] GetPixels()
-        {
-            return (Color[])pixels.Clone();
-        }
-
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             Color[] block = new Color[blockWidth * blockHeight];
@@ -221,27 +192,12 @@ namespace UnityEngine
             return block;
         }
 
-        public void SetPixels(Color[] colors)
-        {
-            SetPixels(0, 0, width, height, colors);
-        }
-
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
             for (int row = 0; row < blockHeight; row++)
             {
                 Array.Copy(colors, row * blockWidth, pixels, (y + row) * width + x, blockWidth);
             }
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return pixels[y * width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            pixels[y * width + x] = color;
         }
 
         public void Apply()
@@ -317,8 +273,6 @@ namespace UnityEngine
     {
         public string text = "";
         public Font font;
-        public Color color = Color.white;
-        public int fontSize;
     }
 
     public class GUIText : Behaviour

@@ -9,14 +9,12 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public enum KeyCode
     {
         None = 0,
         Escape = 27,
-        Space = 32,
         S = 115
     }
 
@@ -122,19 +120,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
     }
 
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
-        Cylinder,
         Cube,
-        Plane,
-        Quad
+        Plane
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -29,12 +29,6 @@ namespace UnityEngine
             set { localPos = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return localRot; }
-            set { localRot = value; }
-        }
-
         public Vector3 localScale
         {
             get { return localScl; }
@@ -51,12 +45,6 @@ namespace UnityEngine
         {
             get { return parentTransform is null ? localRot : parentTransform.rotation * localRot; }
             set { localRot = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         // Product of the scales up the chain (rotation ignored).
@@ -211,16 +199,6 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
 
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
@@ -234,13 +212,6 @@ namespace UnityEngine
 
         internal RectTransform()
         {
-        }
-
-        // Stand-in: the anchored position is the local x, y (anchors are not modelled).
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 
         public Rect rect

@@ -39,7 +39,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
@@ -52,13 +51,10 @@ namespace UnityEngine.UI
         public enum Transition
         {
             None,
-            ColorTint,
-            SpriteSwap,
-            Animation
+            ColorTint
         }
 
         public Transition transition = Transition.ColorTint;
-        public bool interactable = true;
     }
 
     public class Button : Selectable
@@ -125,7 +121,6 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public bool horizontal = true;
         public bool vertical = true;
     }
 
@@ -133,9 +128,7 @@ namespace UnityEngine.UI
     {
         public enum Constraint
         {
-            Flexible,
-            FixedColumnCount,
-            FixedRowCount
+            FixedColumnCount
         }
 
         public Vector2 cellSize = new Vector2(100f, 100f);

@@ -11,13 +11,11 @@ namespace UnityEngine
 
         private readonly int startFrame;
 
-        public string url { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             startFrame = Time.frameCount;
             bytes = new byte[0];
             string path = null;
@@ -60,11 +58,6 @@ namespace UnityEngine
         public bool isDone
         {
             get { return Time.frameCount > startFrame; }
-        }
-
-        public string text
-        {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
         }
 
         // A new texture each time, as in Unity.
