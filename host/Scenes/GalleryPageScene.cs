@@ -93,7 +93,7 @@ public static class GalleryPageScene
         var quit = Make("QuitDialog", quitCanvas, typeof(RectTransform), typeof(QuitDialog));
         quit.transform.localPosition = new Vector3(0f, 0f, -1000f);
         texts.Add(Label("QuitQuestion", quit, 11));
-        var yes = SceneKit.Tap(Make("QuitYesButton", quit.transform, typeof(RectTransform)), 300f, 150f).gameObject;
+        var yes = SceneKit.Tap(Make("QuitYesButton", quit.transform, typeof(RectTransform)), 100f, 150f).gameObject;
         yes.transform.localPosition = new Vector3(-200f, 0f, 0f);
         texts.Add(Label("YesLabel", yes, 12));
         var no = SceneKit.Tap(Make("QuitNoButton", quit.transform, typeof(RectTransform)), 300f, 150f).gameObject;
@@ -176,7 +176,8 @@ public static class GalleryPageScene
 
         // Screen helpers: the menu icon and WiFiButton pinned to the left and right screen edges, the
         // settings menu and its buttons' holder to the left edge, the quit buttons' colliders fitted
-        // to their rects (No's pivot on its left edge, for the banner fitter), the loading spinner.
+        // to their rects (Yes's collider drawn narrower; No's pivot on its left edge, for the banner
+        // fitter), the loading spinner.
         gallery.hamburgerMenuButton.AddComponent<zalepiLevo>().GlavnaKameran = gallery.mainCamera;
         wifi.AddComponent<zalepiDesno>().GlavnaKameran = gallery.mainCamera;
         settings.gameObject.AddComponent<zalepiLevoSideMenu>().GlavnaKameran = gallery.mainCamera;
