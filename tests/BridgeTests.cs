@@ -8,11 +8,6 @@ using Xunit;
 // Jobs 12 (activity bridge), 13 (notifications), 14 (progress).
 public class BridgeTests : GameTest
 {
-    static bool Logged(string line)
-    {
-        return Engine.Log.Contains(line);
-    }
-
     [Fact]
     public void ActivityMessagesReachTheGame()
     {
