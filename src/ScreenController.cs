@@ -62,7 +62,7 @@ public class ScreenController : MonoBehaviour
         if (PodesiScenu.instanca.edgesActive)
         {
             PodesiScenu.instanca.cornersActive = false;
-            SakrijOstale(GameObject.Find("empty_LevelControl").GetComponent<Puzzle>().saStrane);
+            SakrijOstale(saStrane);
         }
     }
 
