@@ -88,29 +88,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        // Depth first, on active objects only.
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy)
-            {
-                return default(T);
-            }
-            T own = GetComponent<T>();
-            if (own != null)
-            {
-                return own;
-            }
-            foreach (Transform child in transform.children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
         // Calls the method on every MonoBehaviour that has it (any access); an IEnumerator result runs as a coroutine.
         public void SendMessage(string methodName)
         {
