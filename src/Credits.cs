@@ -37,6 +37,7 @@ public class Credits : MonoBehaviour
         else
         {
             creditsContetn.text = Podesavanja.musicCredits + musicCreditsFromServer;
+            pomCreditsContetn.text = string.Empty;
         }
     }
 
@@ -67,6 +68,7 @@ public class Credits : MonoBehaviour
         else
         {
             creditsContetn.text = Podesavanja.musicCredits + musicCreditsFromServer;
+            pomCreditsContetn.text = string.Empty;
         }
     }
 }

@@ -268,6 +268,7 @@ public class GalleryScene : MonoBehaviour
         );
         texNew.Apply();
         byte[] bytes = texNew.EncodeToJPG();
+        Destroy(texNew);
         File.WriteAllBytes(filePath, bytes);
         // Flags are set only after WriteAllBytes returns. A write that throws leaves the status
         // unchanged.
@@ -296,7 +297,8 @@ public class GalleryScene : MonoBehaviour
         int currentIndex = slikaProzor.transform.GetSiblingIndex();
 
         Debug.Log("<color=red>NEXT INDEX: </color>" + currentIndex);
-        GameObject nextBrotherNode = slikaProzor.transform.parent.GetChild(currentIndex + 1).gameObject;
+        // After the last tile the gallery goes on from the first.
+        GameObject nextBrotherNode = slikaProzor.transform.parent.GetChild((currentIndex + 1) % slikaProzor.transform.parent.childCount).gameObject;
         Debug.Log("<color=yellow>NEXT BROTHER NODE: </color>" + nextBrotherNode);
         try
         {
@@ -313,6 +315,7 @@ public class GalleryScene : MonoBehaviour
                     CreateImageInMemmory(int.Parse(nazivNove));
                 }
                 PlayerPrefs.SetString("NazivSlike", nazivNove);
+                selectedImageIndex = int.Parse(nazivNove);
                 startMenuChooseScreen.SetActive(true);
                 LoaderSlicica.Loader.CheckLargeImageStatus(nazivNove);
                 startMenuChooseScreen.transform.GetChild(0).transform.gameObject.SetActive(true);

@@ -46,9 +46,10 @@ public class HamburgerMenu : MonoBehaviour {
 		// reordering the hierarchy breaks this lookup.
 		bodyAnimation = GameObject.Find("Canvas").transform.GetChild(0).GetComponent<Animator>();
 
-		var rsm = GameObject.Find("StartMenuChooseCanvas");
-		// The canvas is activated first because GameObject.Find only returns active objects, and
-		// later calls look it up by name.
+		// The start menu's canvas, two levels above its holder screen, found even while inactive. It
+		// is activated first because GameObject.Find only returns active objects, and later calls
+		// look it up by name.
+		var rsm = _StartMenuHolderScreen.transform.parent.parent.gameObject;
 		if (rsm.activeInHierarchy == false)
 		{
 			rsm.SetActive(true);

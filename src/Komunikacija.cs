@@ -280,7 +280,7 @@ public class Komunikacija : MonoBehaviour {
 		if (arg == "prviEkran") {
 			Loader.ShowNativeInterstitial ();
 		} else {
-			GalleryPhotoContainer gallery = GameObject.Find ("GalleryPhotoContainer").GetComponent<GalleryPhotoContainer> ();
+			GalleryPhotoContainer gallery = GameObject.Find ("GalleryPhotoContainer")?.GetComponent<GalleryPhotoContainer> ();
 			if (gallery != null) {
 				gallery.ShowNativeInterstitial ();
 			}
@@ -289,7 +289,7 @@ public class Komunikacija : MonoBehaviour {
 
 	public void HideNative(string aaa)
 	{
-		GalleryPhotoContainer gallery = GameObject.Find ("GalleryPhotoContainer").GetComponent<GalleryPhotoContainer> ();
+		GalleryPhotoContainer gallery = GameObject.Find ("GalleryPhotoContainer")?.GetComponent<GalleryPhotoContainer> ();
 		if (gallery != null) {
 			gallery.HideNativeLastScreen ();
 		}

@@ -12,8 +12,7 @@ public class NotificationController : MonoBehaviour
     private const int SATURDAY_NOTIF_ID = 1001;
     private const int TIME_FOR_DAILY_NOTIF = 86400;
     /// <summary>
-    /// Not const: the non-Friday branch overwrites it. The Friday branch then reads whatever value
-    /// was stored last, which is seven days only until that happens.
+    /// Not const: the non-Friday branch sets it to the days left until Saturday.
     /// </summary>
     private int TIME_FOR_SATURDAY_NOTIF = 7 * 86400;
 
@@ -49,7 +48,7 @@ public class NotificationController : MonoBehaviour
 
             // Okini subotnju notifikaciju
             int saturadyRandomNumber = GetRandomNumber();
-            SqueduleNotif(SATURDAY_NOTIF_ID, localizationObj.transform.GetComponent<xmlParser>().VratiMiTekst(saturadyRandomNumber), TIME_FOR_SATURDAY_NOTIF);
+            SqueduleNotif(SATURDAY_NOTIF_ID, localizationObj.transform.GetComponent<xmlParser>().VratiMiTekst(saturadyRandomNumber), 1 * 86400);
 
             Komunikacija._instance.LogOnFirebase("notif_" + todayRandomNumber + "_Prikazana");
         }
@@ -84,7 +83,7 @@ public class NotificationController : MonoBehaviour
             switch (today)
             {
                 // Days from today until Saturday. For example, Wednesday gives 3 * 86400 = 259200
-                // s. Saturday and Sunday fall to the default of six days.
+                // s. Saturday waits the whole week; Sunday falls to the default of six days.
                 case DayOfWeek.Monday:
                     TIME_FOR_SATURDAY_NOTIF = 5 * 86400;
                     break;
@@ -99,6 +98,9 @@ public class NotificationController : MonoBehaviour
                     break;
                 case DayOfWeek.Friday:
                     TIME_FOR_SATURDAY_NOTIF = 8 * 86400;
+                    break;
+                case DayOfWeek.Saturday:
+                    TIME_FOR_SATURDAY_NOTIF = 7 * 86400;
                     break;
                 default:
                     TIME_FOR_SATURDAY_NOTIF = 6 * 86400;

@@ -454,10 +454,10 @@ public class Podesavanja : MonoBehaviour {
     + "(https://creativecommons.org/licenses/by/3.0/)\n\n";
 
     //imena foldera i fajlova
-    public static string ime_foldera = "/Puzzles";
+    public const string ime_foldera = "/Puzzles";
     public static string ime_foldera_thumbs = "/Thumbs";
     public static string ime_foldera_slike = "/Pictures";
-    public static string ime_foldera_licence = "/Licence";
+    public const string ime_foldera_licence = "/Licence";
 
     //Podesavanja za linkove
     public static string AwesomeJigsawPuzzlesLink = "com.awesomejigsawpuzzles.logicpuzzles";

@@ -338,8 +338,8 @@ public class PodesiScenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Despite only reading keys, this keeps a fixed set of settings; a key still at its sentinel
-    /// (empty string or -1) is not written back.
+    /// Deletes the saved game of the pieces in the scene and keeps a fixed set of settings; a key
+    /// still at its sentinel (empty string or -1) is not written back.
     /// </summary>
     public void BrisiSve()
     {
@@ -432,8 +432,19 @@ public class PodesiScenu : MonoBehaviour {
         }
 
 
-        // This does not delete anything: the saved values are written back below, and any key not
-        // listed here is left as it was.
+        // The saved game of the pieces in the scene is deleted: their positions and their pairing
+        // keys. The settings read above are written back below; any other key is left as it was.
+        GameObject[] roditelji = GameObject.FindGameObjectsWithTag("PuzzlePieceParent");
+        foreach (GameObject komad in GameObject.FindGameObjectsWithTag("PuzzlePiece"))
+        {
+            PlayerPrefs.DeleteKey(komad.name + "X");
+            PlayerPrefs.DeleteKey(komad.name + "Y");
+            PlayerPrefs.DeleteKey(komad.name + "Z");
+            foreach (GameObject roditelj in roditelji)
+            {
+                PlayerPrefs.DeleteKey(roditelj.name + komad.name);
+            }
+        }
         PlayerPrefs.Save();
         if (!loadGame.Equals(string.Empty))
         {
@@ -588,7 +599,7 @@ public class PodesiScenu : MonoBehaviour {
         
         slika.GetChild(2).gameObject.SetActive(true);
 
-        // This assumes a gallery tile numbered one past the stored value exists.
+        // The gallery's CheckNexImageStatus sets it again to the picture it opens next.
         GalleryScene.selectedImageIndex = nextTmpGameScene + 1;
 
         GalleryPhotoContainer.nextFunction = string.Empty;

@@ -36,12 +36,13 @@ public class Postavi : MonoBehaviour
         }
         else
         {
-            teks = new Texture2D(www.texture.width, www.texture.height, TextureFormat.ARGB32, false);
+            // LoadImageIntoTexture gives teks the picture's size.
+            teks = new Texture2D(2, 2, TextureFormat.ARGB32, false);
             www.LoadImageIntoTexture(teks);
 
             // The X scale is the aspect ratio divided by 5, so a 1000x500 image gives 0.4. The Z
             // scale always works out to 0.2.
-            gameObject.transform.localScale = new Vector3((www.texture.width) / (www.texture.height * 5f), gameObject.transform.localScale.y, (www.texture.height) / (www.texture.height * 5f));
+            gameObject.transform.localScale = new Vector3((teks.width) / (teks.height * 5f), gameObject.transform.localScale.y, (teks.height) / (teks.height * 5f));
 
             GetComponent<Renderer>().material.mainTexture = teks;
 

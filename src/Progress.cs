@@ -27,7 +27,7 @@ public class Progress : MonoBehaviour {
     //poziva se kada je resena slika
     public static void ResiSliku(string _naziv)
     {
-        if (!SlikaResena(_naziv))
+        if (!SlikaResena(_naziv.Trim()))
         {
             ReseneSlike.Add(_naziv.Trim());
             //dodaj i u player prefs

@@ -1354,10 +1354,8 @@ public class Puzzle : MonoBehaviour
                         }
                     }
                 }
-                // A grid has 2*brojKomX + 2*brojKomY - 4 border pieces. This equals 4*(brojKomX-1)
-                // only when the grid is square, so for other grids the edge helper may never
-                // finish.
-                int sideMax = 4 * (brojKomX - 1);
+                // A grid has 2*brojKomX + 2*brojKomY - 4 border pieces, corners included.
+                int sideMax = 2 * brojKomX + 2 * brojKomY - 4;
                 pompom = GameObject.Find(imeDela).transform.parent.childCount;
                 pomString = GameObject.Find(imeDela).transform.parent.name;
 
@@ -1433,7 +1431,10 @@ public class Puzzle : MonoBehaviour
                 #endregion HELP
                 Debug.Log("UKLOPIO SE NA PRAVOM MESTU");
 
-                GameObject.Find(imeDela).transform.GetComponent<PuzzlePiece>().GetComponent<AudioSource>().Play();
+                if (PlayerPrefs.GetString("Effect", "ON") == "ON")
+                {
+                    GameObject.Find(imeDela).transform.GetComponent<PuzzlePiece>().GetComponent<AudioSource>().Play();
+                }
 
                 skrolZaPuzle.transform.GetComponent<ScrollRect>().enabled = true;
 

@@ -301,8 +301,10 @@ public class StartMenuChooseController : MonoBehaviour {
 			AlwaysPlayText.text = string.Format(alwaysPlayText, numberOfPieces);
 		}
 
-		// Only the level is saved here; the piece count string is saved when Play is pressed.
+		// The level and its piece count are saved together, so the screen shows them alike when
+		// it opens again.
 		PlayerPrefs.SetInt ("PuzzleLEvel", level);
+		PlayerPrefs.SetString ("NumberOfPieces", numberOfPieces);
 		PlayerPrefs.Save ();
 
 		SetMaskAndDifficulty();

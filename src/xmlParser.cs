@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 using Malee;
 using ArabicSupport;
 using UnityEngine.UI;
@@ -238,12 +239,10 @@ public class xmlParser : MonoBehaviour
         
         for (int i = 0; i < texts.Length; i++)
         {
-            // The first element with lokalizuj false ends the whole method, so later elements stay
-            // unlocalized and Arabic shaping is skipped; keep such elements at the end of the
-            // list.
+            // An element with lokalizuj false keeps its text and scale; the later ones go on.
             if ((texts[i].lokalizuj == false))
             {
-                return;
+                continue;
             }
 
             // A TextMesh is preferred; without one the element must carry a UI Text or this
@@ -257,10 +256,9 @@ public class xmlParser : MonoBehaviour
                 texts[i].textTransform.GetComponent<Text>().text = tekst[texts[i].xmlIndex];
             }
 
-            // The scale is the node's first attribute, parsed with the current culture, so "1.2"
-            // can misparse on devices using a comma decimal separator; e.g. 0.8 scales the element
-            // to 80% on all three axes.
-            multiplikator = float.Parse(firstNode.ChildNodes[texts[i].xmlIndex].Attributes[0].Value.ToString());
+            // The scale is the node's first attribute, written with a dot on every device; e.g. 0.8
+            // scales the element to 80% on all three axes.
+            multiplikator = float.Parse(firstNode.ChildNodes[texts[i].xmlIndex].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
             texts[i].textScale = multiplikator;
             texts[i].textTransform.localScale = new Vector3(multiplikator, multiplikator, multiplikator);
         }
@@ -344,7 +342,7 @@ public class xmlParser : MonoBehaviour
         xmlDoc.LoadXml(aset.ToString());
         XmlNode firstNode = xmlDoc.FirstChild;
 
-        multiplikator = float.Parse(firstNode.ChildNodes[arg].Attributes[0].Value.ToString());
+        multiplikator = float.Parse(firstNode.ChildNodes[arg].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
 
         string prt = firstNode.ChildNodes[arg].InnerText;
         Debug.Log("Tekst je " + prt);

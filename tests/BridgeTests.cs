@@ -122,7 +122,8 @@ public class BridgeTests : GameTest
             case DayOfWeek.Tuesday: weekly = 4 * day; break;
             case DayOfWeek.Wednesday: weekly = 3 * day; break;
             case DayOfWeek.Thursday: weekly = 2 * day; break;
-            case DayOfWeek.Friday: weekly = 7 * day; break;
+            case DayOfWeek.Friday: weekly = day; break;
+            case DayOfWeek.Saturday: weekly = 7 * day; break;
             default: weekly = 6 * day; break;
         }
         // Worked out from the day the game saw, unless midnight passed during the run.

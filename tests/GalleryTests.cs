@@ -131,6 +131,10 @@ public class GalleryTests : GameTest
             Assert.Contains(pieces[level - 1].ToString(), start.AlwaysPlayText.text);
             Assert.Equal(level, PlayerPrefs.GetInt("PuzzleLEvel"));
         }
+        // Back without Play, then the menu again: the knob keeps the saved level's count.
+        Game.Click("StartMenuBackButton");
+        Game.Click("slika2");
+        Assert.Equal("100", start.puzzleNumberOnKnobText.text);
         Game.Click("StraightButton");
         Assert.Equal("ravne", PlayerPrefs.GetString("Mode"));
         Assert.Equal("Play with 100 straight pieces", start.AlwaysPlayText.text);

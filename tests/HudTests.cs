@@ -29,7 +29,8 @@ public class HudTests : GameTest
     [Fact]
     public void HintCornersEdgesPreviewBackgroundAndReset()
     {
-        Puzzle puzzle = Play("slika1", 3, "RoundButton");
+        // A portrait picture: 4 columns, 6 rows, 16 border pieces.
+        Puzzle puzzle = Play("slika5", 3, "RoundButton");
         PodesiScenu scena = PodesiScenu.instanca;
 
         // Hint: a copy of the first tray piece at its place for 1 s.
@@ -58,17 +59,18 @@ public class HudTests : GameTest
         }
         Assert.True(scena.edgesActive && !scena.cornersActive);
         Assert.False(Shown("CornersButton"));
-        Assert.Equal(12, Visible().Length);
+        Assert.Equal(20, Visible().Length);
         // One tap on Edges: only the loose edge pieces.
         Game.Click("EdgesButton");
         Assert.Equal(puzzle.saStrane.Except(puzzle.ivica).OrderBy(n => n), Visible());
-        // The rest of the border placed: the edges button goes too.
+        // The rest of the border placed: the edges button goes too, not before.
         foreach (string s in puzzle.saStrane.Except(puzzle.ivica).ToList())
         {
+            Assert.True(scena.edgesActive && Shown("EdgesButton"));
             Place(puzzle, s);
         }
         Assert.False(Shown("EdgesButton"));
-        Assert.Equal(4, Visible().Length);
+        Assert.Equal(8, Visible().Length);
 
         // Preview: the picture at full opacity, HUD and tray hidden; back brings them again.
         Material ispod = GameObject.Find("slika_ispod").GetComponent<Renderer>().material;
@@ -96,7 +98,7 @@ public class HudTests : GameTest
         Game.Run(3f);
         Assert.Equal(2, Engine.Log.Count(l => l == "Scene loaded: 03. GamePage"));
         Assert.Equal("No", PlayerPrefs.GetString("LoadGame"));
-        Assert.Equal(16, GameObject.Find("empty_LevelControl").GetComponent<Puzzle>().dictionary.Count);
+        Assert.Equal(24, GameObject.Find("empty_LevelControl").GetComponent<Puzzle>().dictionary.Count);
         Assert.True(Shown("CornersButton") && Shown("EdgesButton"));
     }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -35,6 +36,9 @@ public class LocalizationTests : GameTest
     [Fact]
     public void GalleryShowsTextsScalesFontsOfTheLanguageTheActivitySets()
     {
+        // A device whose decimal separator is a comma reads the files' scales alike.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Game.Setup(TestData.NewDir());
         Game.Boot();
         xmlParser lok = Lok();
@@ -64,6 +68,7 @@ public class LocalizationTests : GameTest
         string round = lok.VratiMiTekst(42);
         Assert.StartsWith("\uFE93", round);
         Assert.Contains(" {number} ", round);
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
@@ -72,10 +77,13 @@ public class LocalizationTests : GameTest
         Game.Setup(TestData.NewDir());
         Game.Boot();
         GameObject lok = Lok().gameObject;
+        // An element that keeps its own text does not stop the ones after it.
+        Lok().texts[1].lokalizuj = false;
         lok.SetActive(false);
         Game.Send("Komunikacija", "PodesiJezik", "Arabic");
         lok.SetActive(true);
         Assert.Equal(ArabicTitle, Shown("HeaderTitle"));
+        Assert.Equal(0.9f, Element("MoreAppsLabel").localScale.z);
 
         Game.Send("Komunikacija", "PodesiJezik", "English");
         SceneManager.LoadScene("01. SplashPage");

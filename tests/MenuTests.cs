@@ -90,6 +90,13 @@ public class MenuTests : GameTest
         Assert.Equal(0f, gallery.localPosition.x);
         Assert.False(gallery.GetChild(2).gameObject.activeSelf);
 
+        // The menu enabled while the start menu's canvas is off turns the canvas on.
+        var canvas = Find("StartMenuChooseCanvas");
+        canvas.SetActive(false);
+        header.gameObject.SetActive(false);
+        header.gameObject.SetActive(true);
+        Assert.True(canvas.activeSelf);
+
         // Quit: no closes the dialog, yes quits.
         Game.Key("escape");
         Game.Click("QuitNoButton");

@@ -105,6 +105,8 @@ public class PuzzleTests : GameTest
         Puzzle puzzle = Play("slika1", 1, "StraightButton");
         string placed = "pp_r000_x00_y00", loose = "pp_r003_x01_y01";
         Vector3 target = puzzle.dictionary[placed];
+        // Saved once while it is still loose: the next save must not keep that position.
+        Game.Click("SaveButton");
         Place(puzzle, placed);
         Vector3 looseAt = Piece(loose).position;
         PlayerPrefs.SetString("RESENE", "slika2");

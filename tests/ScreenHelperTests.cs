@@ -37,6 +37,7 @@ public class ScreenHelperTests : GameTest
         Game.Key("escape");
         Assert.Equal(300f, Find("QuitYesButton").GetComponent<BoxCollider>().size.x);
         Assert.Equal(150f, Find("QuitNoButton").GetComponent<BoxCollider>().center.x);
+        Assert.True(Find("QuitYesButton").GetComponent<BoxCollider>().size.z == 0.1f && Find("QuitNoButton").GetComponent<BoxCollider>().size.z == 0.1f);
         Game.Click("QuitNoButton");
         Assert.Null(GameObject.Find("QuitDialog"));
 

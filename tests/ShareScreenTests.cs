@@ -123,6 +123,22 @@ public class ShareScreenTests : GameTest
     }
 
     [Fact]
+    public void NextAfterTheLastPictureGoesOnFromTheFirst()
+    {
+        Game.Setup(TestData.NewDir());
+        Game.Boot();
+        // The last picture is downloaded first.
+        Game.Click("slika54");
+        Game.Run(2f);
+        Again();
+        Game.Click("NextButton");
+        Assert.Equal("02. GalleryPage", Scene());
+        Assert.Equal("1", PlayerPrefs.GetString("NazivSlike"));
+        Assert.Equal(1, GalleryScene.selectedImageIndex);
+        Assert.True(Shown("PlayButton"));
+    }
+
+    [Fact]
     public void LayoutFollowsTheAspectRatioAndNativeAdButtonsClose()
     {
         Start(1080, 2160);

@@ -44,6 +44,7 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
+        public static void DeleteKey(string key) { Data.Remove(key); }
 
         // One line per key: type, key and value separated by tabs, with \ \t \n \r escaped.
         public static void Save()
