@@ -245,12 +245,12 @@ public class GalleryPhotoContainer : MonoBehaviour
 
     public void ShowNativeInterstitial()
     {
-        NativeFullScreenObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+        NativeFullScreenObject.transform.GetChild(0).gameObject.SetActive(true);
     }
 
     public void ClickedOnInstall()
     {
-        NativeFullScreenObject.transform.GetChild(0).transform.gameObject.SetActive(false);
+        NativeFullScreenObject.transform.GetChild(0).gameObject.SetActive(false);
 
         // Any other value, including empty, just closes the overlay.
         if (nextFunction == "setAsWallpaper")
@@ -269,7 +269,7 @@ public class GalleryPhotoContainer : MonoBehaviour
         // Unlike Install, this also reports the interstitial as closed before resuming the
         // remembered action.
         Komunikacija._instance.InterstitialClosed(string.Empty);     //Dodatni event za test mrezu - event: interstitial closed
-        NativeFullScreenObject.transform.GetChild(0).transform.gameObject.SetActive(false);
+        NativeFullScreenObject.transform.GetChild(0).gameObject.SetActive(false);
 
         if (nextFunction == "setAsWallpaper")
         {
@@ -283,7 +283,7 @@ public class GalleryPhotoContainer : MonoBehaviour
 
     public void HideNativeLastScreen()
     {
-        NativeFullScreenObject.transform.GetChild(0).transform.gameObject.SetActive(false);
+        NativeFullScreenObject.transform.GetChild(0).gameObject.SetActive(false);
     }
 
 

@@ -102,7 +102,7 @@ public class GalleryScene : MonoBehaviour
         {
             if (!Podesavanja.IsOnline())
             {
-                LoaderSlicica.Loader.downloadingScreen.transform.gameObject.SetActive(false);
+                LoaderSlicica.Loader.downloadingScreen.SetActive(false);
                 LoaderSlicica.Loader.Header.SetActive(true);
             }
         }
@@ -122,14 +122,14 @@ public class GalleryScene : MonoBehaviour
                 Debug.Log("KLIKNUTO NA ZAKLJUCANU SLIKU : " + srednji);
                 if (unlockDialog == null)
                 {
-                    unlockDialog = GameObject.Find("BuyPuzzlesCanvas").transform.gameObject;
+                    unlockDialog = GameObject.Find("BuyPuzzlesCanvas");
                 }
                 // The dialog is looked up by name on first use and then reused.
                 unlockDialog.transform.GetChild(0).gameObject.SetActive(true);
             }
             else
             {
-                noInternetDialog.transform.GetChild(0).transform.gameObject.SetActive(true);
+                noInternetDialog.transform.GetChild(0).gameObject.SetActive(true);
             }
         }
         else if (objectName.Contains("slika"))
@@ -165,7 +165,7 @@ public class GalleryScene : MonoBehaviour
     {
         if (unlockDialog == null)
         {
-            unlockDialog = GameObject.Find("BuyPuzzlesCanvas").transform.gameObject;
+            unlockDialog = GameObject.Find("BuyPuzzlesCanvas");
         }
         unlockDialog.transform.GetChild(0).gameObject.SetActive(false);
     }
@@ -182,12 +182,12 @@ public class GalleryScene : MonoBehaviour
             if (!startMenuChooseScreen.activeSelf)
             {
                 startMenuChooseScreen.SetActive(true);
-                if (startMenuChooseScreen.transform.GetChild(0).transform.gameObject.activeSelf)
+                if (startMenuChooseScreen.transform.GetChild(0).gameObject.activeSelf)
                 {
-                    startMenuChooseScreen.transform.GetChild(0).transform.gameObject.SetActive(true);
-                    if (startMenuChooseScreen.transform.GetChild(0).GetChild(0).transform.gameObject.activeSelf)
+                    startMenuChooseScreen.transform.GetChild(0).gameObject.SetActive(true);
+                    if (startMenuChooseScreen.transform.GetChild(0).GetChild(0).gameObject.activeSelf)
                     {
-                        startMenuChooseScreen.transform.GetChild(0).GetChild(0).transform.gameObject.SetActive(false);
+                        startMenuChooseScreen.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
 
                     }
                 }
@@ -199,7 +199,7 @@ public class GalleryScene : MonoBehaviour
                 // rest of OnEnable still runs.
                 try
                 {
-                    GameObject sinhronizujGaleriju = GameObject.Find("WiFiButton").transform.gameObject;
+                    GameObject sinhronizujGaleriju = GameObject.Find("WiFiButton");
                     sinhronizujGaleriju.transform.GetComponent<BoxCollider>().enabled = true;
                 }
                 catch (Exception)
@@ -279,7 +279,7 @@ public class GalleryScene : MonoBehaviour
 
     public void CheckNexImageStatus()
     {
-        if (LoaderSlicica.Loader.downloadingScreen.transform.gameObject.activeInHierarchy)
+        if (LoaderSlicica.Loader.downloadingScreen.activeInHierarchy)
         {
             LoaderSlicica.Loader.downloadingScreen.transform.GetChild(0).gameObject.SetActive(false);
             LoaderSlicica.Loader.Header.SetActive(true);
@@ -293,7 +293,7 @@ public class GalleryScene : MonoBehaviour
         Debug.Log("++____________IME OBJEKTA: " + imeObjektaSlike);
         // Relies on a fixed child layout under "Canvas". Any missing level throws here, outside
         // the try.
-        GameObject slikaProzor = GameObject.Find("Canvas").transform.GetChild(0).GetChild(1).GetChild(0).GetChild(0).transform.Find(imeObjektaSlike).transform.gameObject;
+        GameObject slikaProzor = GameObject.Find("Canvas").transform.GetChild(0).GetChild(1).GetChild(0).GetChild(0).Find(imeObjektaSlike).gameObject;
         int currentIndex = slikaProzor.transform.GetSiblingIndex();
 
         Debug.Log("<color=red>NEXT INDEX: </color>" + currentIndex);
@@ -318,7 +318,7 @@ public class GalleryScene : MonoBehaviour
                 selectedImageIndex = int.Parse(nazivNove);
                 startMenuChooseScreen.SetActive(true);
                 LoaderSlicica.Loader.CheckLargeImageStatus(nazivNove);
-                startMenuChooseScreen.transform.GetChild(0).transform.gameObject.SetActive(true);
+                startMenuChooseScreen.transform.GetChild(0).gameObject.SetActive(true);
             }
 
         }
@@ -397,7 +397,7 @@ public class GalleryScene : MonoBehaviour
         {
             // The flag is cleared, so this reset runs once per home press.
             LoaderSlicica.homeButtonClicked = false;
-            LoaderSlicica.Loader.downloadingScreen.transform.gameObject.SetActive(false);
+            LoaderSlicica.Loader.downloadingScreen.SetActive(false);
             LoaderSlicica.Loader.EnableColiderForWiFiButton(true);
         }
     }
@@ -415,7 +415,7 @@ public class GalleryScene : MonoBehaviour
                     child.gameObject.GetComponent<SpriteRenderer>().GetComponent<Renderer>().sortingOrder = br;
                     if (child.transform.childCount > 0)
                     {
-                        child.transform.Find("Kupi").GetChild(0).transform.GetComponent<SpriteRenderer>().GetComponent<Renderer>().sortingOrder = br;
+                        child.transform.Find("Kupi").GetChild(0).GetComponent<SpriteRenderer>().GetComponent<Renderer>().sortingOrder = br;
 
                     }
                 }

@@ -58,7 +58,7 @@ public class HamburgerMenu : MonoBehaviour {
 
 		if (_galleryScreen == null)
 		{
-			_galleryScreen = GameObject.Find("Canvas").transform.GetChild(0).transform.gameObject;
+			_galleryScreen = GameObject.Find("Canvas").transform.GetChild(0).gameObject;
 		}
 	}
 
@@ -68,19 +68,19 @@ public class HamburgerMenu : MonoBehaviour {
         // Child 8 of the settings menu's first child is shown only until the "Rated" key exists in
         // PlayerPrefs.
         if (PlayerPrefs.HasKey("Rated"))
-            sett.transform.GetChild(0).GetChild(8).transform.gameObject.SetActive(false);
+            sett.transform.GetChild(0).GetChild(8).gameObject.SetActive(false);
         else
-            sett.transform.GetChild(0).GetChild(8).transform.gameObject.SetActive(true);
+            sett.transform.GetChild(0).GetChild(8).gameObject.SetActive(true);
 
 
         if (_galleryScreen == null)
 		{
-			_galleryScreen = GameObject.Find("Canvas").transform.GetChild(0).transform.gameObject;
+			_galleryScreen = GameObject.Find("Canvas").transform.GetChild(0).gameObject;
 		}
 
 		// Whether this inner start-menu object is active decides which screen slides: the start
 		// menu holder or the gallery.
-		var StartMenuChoose = GameObject.Find("StartMenuChooseCanvas").transform.GetChild(0).GetChild(0).transform.gameObject;
+		var StartMenuChoose = GameObject.Find("StartMenuChooseCanvas").transform.GetChild(0).GetChild(0).gameObject;
 
 		if (StartMenuChoose.activeSelf)
 		{
@@ -141,7 +141,7 @@ public class HamburgerMenu : MonoBehaviour {
 
 			if (_galleryScreen == null)
 			{
-				_galleryScreen = GameObject.Find("Canvas").transform.GetChild(0).transform.gameObject;
+				_galleryScreen = GameObject.Find("Canvas").transform.GetChild(0).gameObject;
 			}
 
 			// Priority when the menu is closed: credits, then start menu, then a hidden gallery,
@@ -151,32 +151,32 @@ public class HamburgerMenu : MonoBehaviour {
 				Debug.Log("BACK 2");
 				_creditsScreen.SetActive (false);
 
-				Debug.Log(_galleryScreen.transform.gameObject.name);
-				_galleryScreen.transform.gameObject.SetActive (true);
+				Debug.Log(_galleryScreen.name);
+				_galleryScreen.SetActive (true);
 				// This nested child of the gallery is reactivated whenever the gallery comes back
 				// from credits or the start menu.
-				_galleryScreen.transform.GetChild(1).GetChild(0).GetChild(0).transform.gameObject.SetActive (true);
+				_galleryScreen.transform.GetChild(1).GetChild(0).GetChild(0).gameObject.SetActive (true);
 
-				transform.gameObject.transform.GetChild (1).transform.gameObject.SetActive (true);
+				transform.GetChild (1).gameObject.SetActive (true);
 				// Child 3 of this header is hidden on return to the gallery, and shown again below
 				// when the start menu was also open behind credits.
-				transform.gameObject.transform.GetChild (3).transform.gameObject.SetActive (false);
+				transform.GetChild (3).gameObject.SetActive (false);
 
 				if (_StartMenuHolderScreen.activeInHierarchy == true)
 				{
 					Debug.Log("BACK 3");
 					_StartMenuHolderScreen.SetActive (false);
-					transform.gameObject.transform.GetChild (3).transform.gameObject.SetActive (true);
+					transform.GetChild (3).gameObject.SetActive (true);
 				}
 			}
 			else if (_StartMenuHolderScreen.activeInHierarchy == true)
             {
 				Debug.Log("BACK 4");
 				_StartMenuHolderScreen.SetActive (false);
-                _galleryScreen.transform.gameObject.SetActive(true);
-				_galleryScreen.transform.GetChild(1).GetChild(0).GetChild(0).transform.gameObject.SetActive (true);
+                _galleryScreen.SetActive(true);
+				_galleryScreen.transform.GetChild(1).GetChild(0).GetChild(0).gameObject.SetActive (true);
 
-				transform.gameObject.transform.GetChild (3).transform.gameObject.SetActive (false);
+				transform.GetChild (3).gameObject.SetActive (false);
 			}
 			else if (_galleryScreen.activeInHierarchy == false)
 			{
@@ -204,7 +204,7 @@ public class HamburgerMenu : MonoBehaviour {
 						Debug.Log("BACK 9");
 						// The quit dialog is opened only when no other dialog is open, so one back
 						// press closes a dialog and the next one offers to quit.
-						var canvasDialog = GameObject.Find("QuitDialogCanvas").transform.GetChild(0).transform.gameObject;
+						var canvasDialog = GameObject.Find("QuitDialogCanvas").transform.GetChild(0).gameObject;
 						if (canvasDialog != null)
 						{
 							Debug.Log("BACK 10");
@@ -478,7 +478,7 @@ public class HamburgerMenu : MonoBehaviour {
 
 		// Child 7 of the start menu holder is shown only while the menu is open;
 		// ReverseStartMenuAnimation hides it.
-		_StartMenuHolderScreen.transform.GetChild(7).transform.gameObject.SetActive(true);
+		_StartMenuHolderScreen.transform.GetChild(7).gameObject.SetActive(true);
 
 		if (Podesavanja.myAspectRatio == Podesavanja.AspecRatio._1_2)
 		{
@@ -536,7 +536,7 @@ public class HamburgerMenu : MonoBehaviour {
 		Vector3 startSize = new Vector3 ();
 		Vector3 endSize = new Vector3 ();
 
-		_StartMenuHolderScreen.transform.GetChild(7).transform.gameObject.SetActive(false);
+		_StartMenuHolderScreen.transform.GetChild(7).gameObject.SetActive(false);
 
 		if (Podesavanja.myAspectRatio == Podesavanja.AspecRatio._1_2)
 		{

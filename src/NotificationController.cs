@@ -33,7 +33,7 @@ public class NotificationController : MonoBehaviour
     public void ScheduleAllNotifs()
     {
 
-        GameObject localizationObj = GameObject.Find("Localization").transform.gameObject;
+        GameObject localizationObj = GameObject.Find("Localization");
         var today = DateTime.Now.DayOfWeek;
         
         // On Friday the daily reminder is set three days ahead (259200 s), so it lands on Monday.

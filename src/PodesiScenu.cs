@@ -228,13 +228,13 @@ public class PodesiScenu : MonoBehaviour {
         }
 
         if (imeObjekta == "QuitYesButton") {
-            QuitDialog tmpQuitDialog = quitDialog.transform.GetChild(0).transform.GetComponent<QuitDialog>();
+            QuitDialog tmpQuitDialog = quitDialog.transform.GetChild(0).GetComponent<QuitDialog>();
             tmpQuitDialog.ClickedOnYesButton();
         }
 
         if (imeObjekta == "QuitNoButton")
         {
-            QuitDialog tmpQuitDialog = quitDialog.transform.GetChild(0).transform.GetComponent<QuitDialog>();
+            QuitDialog tmpQuitDialog = quitDialog.transform.GetChild(0).GetComponent<QuitDialog>();
             tmpQuitDialog.ClickedOnNoButton();
         }
     }

@@ -381,7 +381,7 @@ public class Puzzle : MonoBehaviour
             {
                 if (piecesHolder.transform.GetChild(i).GetChild(0).GetComponent<Renderer>().isVisible)
                 {
-                    imeDela = piecesHolder.transform.GetChild(i).GetChild(0).transform.name;
+                    imeDela = piecesHolder.transform.GetChild(i).GetChild(0).name;
                     break;
                 }
             }
@@ -392,7 +392,7 @@ public class Puzzle : MonoBehaviour
                 Vector3 value = new Vector3(dictionary[imeDela].x, dictionary[imeDela].y, 0.0f);
                 Debug.Log("Value: " + value);
 
-                GameObject obj = GameObject.Find(imeDela).transform.gameObject;
+                GameObject obj = GameObject.Find(imeDela);
 
                 instanciran = Instantiate(obj, value, Quaternion.identity);
             }
@@ -1001,10 +1001,10 @@ public class Puzzle : MonoBehaviour
         {
             for (int k = 0; k < piecesHolder.transform.childCount; k++)
             {
-                if (sviElementi[i].transform.GetChild(0).transform.name == piecesHolder.transform.GetChild(k).GetChild(0).name)
+                if (sviElementi[i].transform.GetChild(0).name == piecesHolder.transform.GetChild(k).GetChild(0).name)
                 {
                     // The sibling index sets each parent's position in the scroll layout.
-                    piecesHolder.transform.GetChild(k).transform.SetSiblingIndex(i);
+                    piecesHolder.transform.GetChild(k).SetSiblingIndex(i);
                 }
             }
 
@@ -1290,7 +1290,7 @@ public class Puzzle : MonoBehaviour
                 // never be matched twice.
                 for (int i = 0; i < pompom; i++)
                 {
-                    imeDela = GameObject.Find(imeDela).transform.parent.GetChild(i).transform.name;
+                    imeDela = GameObject.Find(imeDela).transform.parent.GetChild(i).name;
                     GameObject.Find(imeDela).transform.position = new Vector3(dictionary[imeDela].x, dictionary[imeDela].y, 0.0f);
                     GameObject.Find(imeDela).transform.GetComponent<BoxCollider>().enabled = false;
                     dictionary.Remove(imeDela);

@@ -132,15 +132,15 @@ public class SettingsGamePageScript : MonoBehaviour
     {
         ScreenController.instanca.ClickedOnPreview();
 
-        GameObject hud = GameObject.Find("HudCanvas").transform.gameObject;
-        hud.transform.GetChild(1).transform.gameObject.SetActive(true);
-        hud.transform.GetChild(0).transform.GetChild(0).transform.gameObject.SetActive(true);
-        hud.transform.GetChild(0).transform.GetChild(1).transform.gameObject.SetActive(true);
-        hud.transform.GetChild(0).transform.GetChild(2).transform.gameObject.SetActive(true);
-        hud.transform.GetChild(0).transform.GetChild(3).transform.gameObject.SetActive(true);
+        GameObject hud = GameObject.Find("HudCanvas");
+        hud.transform.GetChild(1).gameObject.SetActive(true);
+        hud.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
+        hud.transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
+        hud.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
+        hud.transform.GetChild(0).GetChild(3).gameObject.SetActive(true);
 
-        GameObject.Find("PuzzleHolderCanvas").transform.GetChild(0).transform.gameObject.SetActive(true);
-        gameObject.transform.gameObject.SetActive(false);
+        GameObject.Find("PuzzleHolderCanvas").transform.GetChild(0).gameObject.SetActive(true);
+        gameObject.SetActive(false);
     }
 
     public void ClickedOnChangeNumberOfPieces()
@@ -190,7 +190,7 @@ public class SettingsGamePageScript : MonoBehaviour
         }
         else
         {
-            noInternetDialog.transform.GetChild(0).transform.gameObject.SetActive(true);
+            noInternetDialog.transform.GetChild(0).gameObject.SetActive(true);
         }
     }
 }

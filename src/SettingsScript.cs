@@ -142,14 +142,14 @@ public class SettingsScript : MonoBehaviour
         if (Podesavanja.IsOnline() == true)
         {
             Komunikacija._instance.LogOnFirebase("Rate_5_stars_on_Google_Play_settings");
-            gameObject.transform.GetChild(0).GetChild(8).transform.gameObject.SetActive(false);
+            gameObject.transform.GetChild(0).GetChild(8).gameObject.SetActive(false);
             Komunikacija._instance.Rate();
         }
         else
         {
             // Relies on LoaderSlicica.Loader existing in the current scene for the no-internet
             // dialog.
-            LoaderSlicica.Loader.noInternetDialog.transform.GetChild(0).transform.gameObject.SetActive(true);
+            LoaderSlicica.Loader.noInternetDialog.transform.GetChild(0).gameObject.SetActive(true);
         }
     }
 
@@ -170,6 +170,6 @@ public class SettingsScript : MonoBehaviour
     {
         hamburgerMenu.ClickedOnHamburger();
         hamburgerMenu._StartMenuHolderScreen.SetActive(false);
-        creditsScreen.transform.GetChild(0).transform.gameObject.SetActive(true);
+        creditsScreen.transform.GetChild(0).gameObject.SetActive(true);
     }
 }

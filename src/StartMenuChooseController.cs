@@ -74,8 +74,8 @@ public class StartMenuChooseController : MonoBehaviour {
 		}
 
 		_slider.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(sliderWidth, 20f);
-	    transform.GetChild(0).GetChild(2).transform.GetComponent<RectTransform>().sizeDelta = new Vector2(imageWidth, 1862.1f);
-		transform.GetChild(0).GetChild(2).GetChild(2).GetChild(0).transform.GetComponent<RectTransform>().sizeDelta = new Vector2(imageHeight, labelHeight);
+	    transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(imageWidth, 1862.1f);
+		transform.GetChild(0).GetChild(2).GetChild(2).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(imageHeight, labelHeight);
 
 
 
@@ -153,7 +153,7 @@ public class StartMenuChooseController : MonoBehaviour {
 
 	public void InitializeStartmenuScreen()
 	{
-		GameObject.Find("HeaderCanvas").transform.GetChild(0).transform.gameObject.SetActive(true);
+		GameObject.Find("HeaderCanvas").transform.GetChild(0).gameObject.SetActive(true);
 		_galleryScene.backButton.SetActive(true);
 		if(LoaderSlicica.Loader._selectedPuzzleSprite !=null)
 		{
@@ -228,7 +228,7 @@ public class StartMenuChooseController : MonoBehaviour {
         straightPuzzleEndsButton.transform.GetChild(1).GetComponent<Text>().text = straightPuzzleEndsButton.transform.GetChild(1).GetComponent<Text>().text.ToUpper();
 
 
-        transform.GetChild(0).transform.gameObject.SetActive(true);
+        transform.GetChild(0).gameObject.SetActive(true);
 
 
     }
@@ -445,7 +445,7 @@ public class StartMenuChooseController : MonoBehaviour {
         {
 			// When no ScrollRect is assigned, it is found through the Canvas child path, so the
 			// hierarchy order must stay the same.
-			_scrollRect = GameObject.Find("Canvas").transform.GetChild(0).transform.GetChild(1).GetComponent<ScrollRect>();
+			_scrollRect = GameObject.Find("Canvas").transform.GetChild(0).GetChild(1).GetComponent<ScrollRect>();
 			_scrollRect.enabled = true;
 		}
 		LoaderSlicica.Loader.puzzleHolder.SetActive(false);
