@@ -13,7 +13,7 @@ public class AudioScript : MonoBehaviour
     void Awake()
     {
         DontDestroyOnLoad(this);
-        adSound = gameObject.GetComponent<AudioSource>().GetComponent<AudioSource>();
+        adSound = gameObject.GetComponent<AudioSource>();
         adSound.clip = backgroundMusic;
     }
 
@@ -34,7 +34,7 @@ public class AudioScript : MonoBehaviour
         // stops the music.
         if (PlayerPrefs.HasKey("Effect"))
         {
-            tr = PlayerPrefs.GetString("Effect") == "ON" ? true : false;
+            tr = PlayerPrefs.GetString("Effect") == "ON";
         }
         if (tr == true)
         {

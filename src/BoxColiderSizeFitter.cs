@@ -43,7 +43,6 @@ public class BoxColiderSizeFitter : MonoBehaviour
 
         if ((rect != null && boxColider != null))
         {
-            float width = rect.rect.xMax * 2f;
             boxColider.size = new Vector3(rect.rect.width, boxColider.size.y, boxColider.size.z);
 
         }

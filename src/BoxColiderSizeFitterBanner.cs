@@ -39,7 +39,6 @@ public class BoxColiderSizeFitterBanner : MonoBehaviour
 
         if ((rect != null && boxColider != null))
         {
-            float width = rect.rect.xMax * 2f;
             boxColider.size = new Vector3(rect.rect.width, boxColider.size.y, boxColider.size.z);
             // Center at half the width, so the box covers local x from 0 to width. This matches a
             // rect whose pivot sits on its left edge.

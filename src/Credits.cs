@@ -15,11 +15,8 @@ public class Credits : MonoBehaviour
         _galleryScene.hamburgerMenuButton.SetActive(false);
         _galleryScene.backButton.SetActive(true);
 
-        string text = creditsContetn.text;
-        text = string.Empty;         
-
         // Falls back to an empty string when no credits text has been stored.
-        string musicCreditsFromServer = PlayerPrefs.GetString("creditsText", text);
+        string musicCreditsFromServer = PlayerPrefs.GetString("creditsText", string.Empty);
         string drugiDeo = string.Empty;
         string pom = string.Empty;
         
@@ -48,9 +45,6 @@ public class Credits : MonoBehaviour
     /// </summary>
     public void SetCreditsOnline()
     {
-        string text = creditsContetn.text;
-        text = string.Empty;
-
         string musicCreditsFromServer = PlayerPrefs.GetString("creditsText");
         string drugiDeo = string.Empty;
         string pom = string.Empty;

@@ -269,7 +269,7 @@ public class Komunikacija : MonoBehaviour {
     public void HasInterstitialAds(string hasAdsLocal)
     {
         Debug.Log("HAS INTERSITIAL ADS: " + hasAdsLocal);
-        hasAds = (hasAdsLocal == "true") ? true : false;
+        hasAds = hasAdsLocal == "true";
     }
 
     
@@ -363,7 +363,7 @@ public class Komunikacija : MonoBehaviour {
 	}
 	public void SetCallForRegularBanner(string argument)
 	{
-        callRegularBanner = (argument == "true") ? true : false;
+        callRegularBanner = argument == "true";
 	}
 	
     public void NativeBannerShown(string loaded)

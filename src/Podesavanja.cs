@@ -133,7 +133,7 @@ public class Podesavanja : MonoBehaviour {
         int sirina = Screen.width;
         int visina = Screen.height;
 
-        float odnosVisinaSirina = (float)visina / (float)sirina;
+        float odnosVisinaSirina = (float)visina / sirina;
 
         //odnsovisinasirina 1,777779. To je 9/16
 

@@ -109,7 +109,7 @@ public class PodesiScenu : MonoBehaviour {
         // A missing key is stored as "ON" and saved, so on first launch sound and effects are both
         // on.
         if (PlayerPrefs.HasKey("Sound")) {
-            bSound = PlayerPrefs.GetString("Sound") == "ON" ? true : false;
+            bSound = PlayerPrefs.GetString("Sound") == "ON";
         } else {
             PlayerPrefs.SetString("Sound", "ON");
             PlayerPrefs.Save();
@@ -117,7 +117,7 @@ public class PodesiScenu : MonoBehaviour {
         }
 
         if (PlayerPrefs.HasKey("Effect")) {
-            mEffect = PlayerPrefs.GetString("Effect") == "ON" ? true : false;
+            mEffect = PlayerPrefs.GetString("Effect") == "ON";
         } else {
             PlayerPrefs.SetString("Effect", "ON");
             PlayerPrefs.Save();
@@ -127,7 +127,7 @@ public class PodesiScenu : MonoBehaviour {
         // Scene-specific UI lookups: these assume the gallery hierarchy exists, and Find throws if
         // "CreditsCanvas" is absent.
         if (scene == "02. GalleryPage") {
-            creditsScreen = (GameObject.Find("CreditsCanvas").transform.GetChild(0)).gameObject;
+            creditsScreen = GameObject.Find("CreditsCanvas").transform.GetChild(0).gameObject;
             if (creditsScreen != null)
             {
                 Debug.Log("nije null");
@@ -577,7 +577,7 @@ public class PodesiScenu : MonoBehaviour {
         audioSrc.PlaySoundEfect(mEffect, 0);
 
         // "NazivSlike" must hold a number; int.Parse throws on an empty or non-numeric value.
-        string lastGameScene = PlayerPrefs.GetString("NazivSlike"); // this is string
+        string lastGameScene = PlayerPrefs.GetString("NazivSlike");
 
         int nextTmpGameScene = int.Parse(lastGameScene);
         Debug.Log("slika" + nextTmpGameScene.ToString());
@@ -590,7 +590,7 @@ public class PodesiScenu : MonoBehaviour {
         PlayerPrefs.SetString("NazivSlike", nextTmpGameScene.ToString());
         PlayerPrefs.Save();
 
-        string tmpGameScene = "slika"+ lastGameScene.ToString();
+        string tmpGameScene = "slika"+ lastGameScene;
         // The finished puzzle's tile is found through a fixed child path and by its old name,
         // "slika" plus the number before the wrap. Its third child is then shown.
         Transform slika = GameObject.Find("Canvas").transform.GetChild(0).GetChild(1).GetChild(0).GetChild(0).Find(tmpGameScene);

@@ -167,7 +167,7 @@ public class Puzzle : MonoBehaviour
             //Ucitavanje slike iz gallery
             else
             {
-                int i = int.Parse(nazSl); //nazSl
+                int i = int.Parse(nazSl);
 
                 if (i < 6)
                 {
@@ -180,8 +180,7 @@ public class Puzzle : MonoBehaviour
                 {
                     string path = Application.persistentDataPath + Podesavanja.ime_foldera + Podesavanja.ime_foldera_slike + "/pic_" + nazSl + ".jpg";
 
-                    Texture2D tx = LoadJPG(path);
-                    IMG = tx;
+                    IMG = LoadJPG(path);
                 }
                 
                 
@@ -206,7 +205,7 @@ public class Puzzle : MonoBehaviour
 
         // The row count is rounded up, so the grid covers the whole picture. Example: a 4-wide
         // grid on an 800x1200 image gives ceil(4*1.5) = 6 rows and 24 pieces.
-        brojKomY = Mathf.CeilToInt(brojKomX * (float)IMG.height / (float)IMG.width);
+        brojKomY = Mathf.CeilToInt(brojKomX * (float)IMG.height / IMG.width);
 
         ukupanBrKom = brojKomX * brojKomY;
 
@@ -656,7 +655,7 @@ public class Puzzle : MonoBehaviour
      */
     public void RasporediElemente(int _brojKomX, int _brojKomY)
     {
-        float aspectRatio = (float)IMG.width / (float)IMG.height;
+        float aspectRatio = (float)IMG.width / IMG.height;
         
         float ameron = pozadina2.transform.localScale.x / pozadina2.transform.localScale.y;
 
@@ -691,7 +690,7 @@ public class Puzzle : MonoBehaviour
                     StrDole = PuzzleData.Strana.ravno;
                     StrGore = PuzzleData.Strana.ravno;
                     StrLevo = PuzzleData.Strana.ravno;
-                    StrDesno = PuzzleData.Strana.ravno; ;
+                    StrDesno = PuzzleData.Strana.ravno;
                 }
                 else
                 {
@@ -828,7 +827,7 @@ public class Puzzle : MonoBehaviour
                 // The name encodes the zero-padded index, column and row, for example
                 // "pp_r005_x01_y01". Update, dictionary, ivica, saStrane and the PlayerPrefs keys
                 // all look pieces up by this exact string.
-                pom.name = "pp_r" + index.ToString().PadLeft(3, '0') + "_x" + (0+i).ToString().PadLeft(2, '0') + "_y" + (0 + k).ToString().PadLeft(2, '0');
+                pom.name = "pp_r" + index.ToString().PadLeft(3, '0') + "_x" + i.ToString().PadLeft(2, '0') + "_y" + k.ToString().PadLeft(2, '0');
 
                 GameObject par = new GameObject("par_" + index.ToString().PadLeft(3, '0'));
                 par.AddComponent<RectTransform>();
@@ -851,18 +850,18 @@ public class Puzzle : MonoBehaviour
 
                 Debug.Log("POZ PAR: " + pom2.y);
 
-                dictionary.Add("pp_r" + index.ToString().PadLeft(3, '0') + "_x" + (0 + i).ToString().PadLeft(2, '0') + "_y" + (0 + k).ToString().PadLeft(2, '0'), pom2);
+                dictionary.Add(pom.name, pom2);
 
                 // ivica holds only the four corner pieces. saStrane holds every border piece,
                 // corners included.
                 if (k == 0 && i == 0 || ((i == 0 && k == brojKomY - 1) || (k == 0 && i == brojKomX - 1)) || (i == brojKomX - 1 && k == brojKomY - 1))
                 {
-                    ivica.Add("pp_r" + index.ToString().PadLeft(3, '0') + "_x" + (0 + i).ToString().PadLeft(2, '0') + "_y" + (0 + k).ToString().PadLeft(2, '0'));
+                    ivica.Add(pom.name);
                 }
 
                 if (k == 0 || i == 0 || k == brojKomY - 1 || i == brojKomX - 1)
                 {
-                    saStrane.Add("pp_r" + index.ToString().PadLeft(3, '0') + "_x" + (0 + i).ToString().PadLeft(2, '0') + "_y" + (0 + k).ToString().PadLeft(2, '0'));
+                    saStrane.Add(pom.name);
                 }
 
 
@@ -1067,8 +1066,7 @@ public class Puzzle : MonoBehaviour
             Texture2D tex = new Texture2D(512, 512);
             tex.LoadImage(fileData);
 
-            Sprite mSprite = new Sprite();
-            mSprite = Sprite.Create(tex, new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f));
+            Sprite mSprite = Sprite.Create(tex, new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f));
             mSprite.name = nazSl;
         }
         SceneManager.LoadScene("04. ShareScreen");
@@ -1283,7 +1281,6 @@ public class Puzzle : MonoBehaviour
                 daLiJeVratio = true;
 
                 int pompom = GameObject.Find(imeDela).transform.parent.childCount;
-                string pomString = GameObject.Find(imeDela).transform.parent.name;
 
                 // The whole group under the parent snaps together. Each child is placed on its
                 // target, its collider is disabled, and it is removed from dictionary, so it can
@@ -1357,7 +1354,6 @@ public class Puzzle : MonoBehaviour
                 // A grid has 2*brojKomX + 2*brojKomY - 4 border pieces, corners included.
                 int sideMax = 2 * brojKomX + 2 * brojKomY - 4;
                 pompom = GameObject.Find(imeDela).transform.parent.childCount;
-                pomString = GameObject.Find(imeDela).transform.parent.name;
 
                 for (int i = 0; i < pompom; i++)
                 {
@@ -1436,7 +1432,7 @@ public class Puzzle : MonoBehaviour
                     GameObject.Find(imeDela).transform.GetComponent<PuzzlePiece>().GetComponent<AudioSource>().Play();
                 }
 
-                skrolZaPuzle.transform.GetComponent<ScrollRect>().enabled = true;
+                skrolZaPuzle.enabled = true;
 
             }
             else

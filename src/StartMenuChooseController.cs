@@ -81,7 +81,7 @@ public class StartMenuChooseController : MonoBehaviour {
 
 		// With no saved value the screen starts at 16 pieces, which matches slider level 3 below.
 		if (PlayerPrefs.HasKey("NumberOfPieces"))
-			numberOfPieces = PlayerPrefs.GetString("NumberOfPieces").ToString();
+			numberOfPieces = PlayerPrefs.GetString("NumberOfPieces");
 		else
 			numberOfPieces = "16";
 
@@ -169,7 +169,7 @@ public class StartMenuChooseController : MonoBehaviour {
 
 
         if (PlayerPrefs.HasKey("NumberOfPieces"))
-			numberOfPieces = PlayerPrefs.GetString("NumberOfPieces").ToString();
+			numberOfPieces = PlayerPrefs.GetString("NumberOfPieces");
 		else
 			numberOfPieces = "16";
         
@@ -248,39 +248,39 @@ public class StartMenuChooseController : MonoBehaviour {
 		{
 		case 1:
 			numberOfPieces = "4";
-			puzzleNumberOnKnobText.text = 4.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 2:
 			numberOfPieces = "9";
-			puzzleNumberOnKnobText.text = 9.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 3:
 			numberOfPieces = "16";
-			puzzleNumberOnKnobText.text = 16.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 4:
 			numberOfPieces = "25";
-			puzzleNumberOnKnobText.text = 25.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 5:
 			numberOfPieces = "36";
-			puzzleNumberOnKnobText.text = 36.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 6:
 			numberOfPieces = "64";
-			puzzleNumberOnKnobText.text = 64.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 7:
 			numberOfPieces = "81";
-			puzzleNumberOnKnobText.text = 81.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		case 8:
 			numberOfPieces = "100";
-			puzzleNumberOnKnobText.text = 100.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		default:
 			numberOfPieces = "16";
-			puzzleNumberOnKnobText.text = 16.ToString();
+			puzzleNumberOnKnobText.text = numberOfPieces;
 			break;
 		}
         
@@ -288,8 +288,7 @@ public class StartMenuChooseController : MonoBehaviour {
         // replaced with the new one; a text with no digits gives an empty match.
         string pattern = @"\d+";
         Match match = Regex.Match(alwaysPlayText, pattern);
-        string replace = match.Value;
-        numberOfPiecesForReplace = replace;
+        numberOfPiecesForReplace = match.Value;
         
 		string language = PlayerPrefs.GetString ("currentLanguage");
 
@@ -361,7 +360,7 @@ public class StartMenuChooseController : MonoBehaviour {
         if (language == "Arabic")
         {
             alwaysPlayText = alwaysPlayText.Replace("{number}", numberOfPieces);
-            AlwaysPlayText.text = alwaysPlayText; ;
+            AlwaysPlayText.text = alwaysPlayText;
         }
         else
         {
@@ -388,7 +387,7 @@ public class StartMenuChooseController : MonoBehaviour {
         if (language == "Arabic")
         {
             alwaysPlayText = alwaysPlayText.Replace("{number}", numberOfPieces);
-            AlwaysPlayText.text = alwaysPlayText; ;
+            AlwaysPlayText.text = alwaysPlayText;
         }
         else
         {

@@ -137,8 +137,6 @@ public class xmlParser : MonoBehaviour
             trenutni = PlayerPrefs.GetString("currentLanguage");
         }
 
-        jezik = PlayerPrefs.GetString("currentLanguage");
-
         Debug.Log("******************* Jezik: " + trenutni);
 
         float multiplikator = 1f;
@@ -240,7 +238,7 @@ public class xmlParser : MonoBehaviour
         for (int i = 0; i < texts.Length; i++)
         {
             // An element with lokalizuj false keeps its text and scale; the later ones go on.
-            if ((texts[i].lokalizuj == false))
+            if (texts[i].lokalizuj == false)
             {
                 continue;
             }
@@ -258,7 +256,7 @@ public class xmlParser : MonoBehaviour
 
             // The scale is the node's first attribute, written with a dot on every device; e.g. 0.8
             // scales the element to 80% on all three axes.
-            multiplikator = float.Parse(firstNode.ChildNodes[texts[i].xmlIndex].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
+            multiplikator = float.Parse(firstNode.ChildNodes[texts[i].xmlIndex].Attributes[0].Value, CultureInfo.InvariantCulture);
             texts[i].textScale = multiplikator;
             texts[i].textTransform.localScale = new Vector3(multiplikator, multiplikator, multiplikator);
         }
@@ -342,7 +340,7 @@ public class xmlParser : MonoBehaviour
         xmlDoc.LoadXml(aset.ToString());
         XmlNode firstNode = xmlDoc.FirstChild;
 
-        multiplikator = float.Parse(firstNode.ChildNodes[arg].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
+        multiplikator = float.Parse(firstNode.ChildNodes[arg].Attributes[0].Value, CultureInfo.InvariantCulture);
 
         string prt = firstNode.ChildNodes[arg].InnerText;
         Debug.Log("Tekst je " + prt);
