@@ -49,12 +49,12 @@ public class HamburgerMenu : MonoBehaviour {
 		// The start menu's canvas, two levels above its holder screen, found even while inactive. It
 		// is activated first because GameObject.Find only returns active objects, and later calls
 		// look it up by name.
-		var rsm = _StartMenuHolderScreen.transform.parent.parent.gameObject;
-		if (rsm.activeInHierarchy == false)
+		var startMenuCanvas = _StartMenuHolderScreen.transform.parent.parent.gameObject;
+		if (startMenuCanvas.activeInHierarchy == false)
 		{
-			rsm.SetActive(true);
+			startMenuCanvas.SetActive(true);
 		}
-		startMenuAnimation = rsm.transform.GetChild(0).GetComponent<Animator>();
+		startMenuAnimation = startMenuCanvas.transform.GetChild(0).GetComponent<Animator>();
 
 		if (_galleryScreen == null)
 		{

@@ -287,7 +287,7 @@ public class Komunikacija : MonoBehaviour {
 		}
 	}
 
-	public void HideNative(string aaa)
+	public void HideNative(string arg)
 	{
 		GalleryPhotoContainer gallery = GameObject.Find ("GalleryPhotoContainer")?.GetComponent<GalleryPhotoContainer> ();
 		if (gallery != null) {
@@ -452,38 +452,38 @@ public class Komunikacija : MonoBehaviour {
 	public string SetAdDecription(string adText)
 	{
 		string finalAd = string.Empty;
-		string[] separator = new string[] { };
+		string[] words;
 		if (adText.Length >= 35) {
 			// From 90 characters up, line two stops taking words once it reaches 50 characters.
 			// "..." is then added and the loop ends. If the words run out first, no "..." is
 			// added.
 			if (adText.Length >= 90) {
 				char[] delimiter = { ' ' };
-				separator = adText.Split (delimiter);
+				words = adText.Split (delimiter);
 				string lineOne = string.Empty;
 				string lineTwo = string.Empty;
-				for (int i = 0; i < separator.Length; i++) {
+				for (int i = 0; i < words.Length; i++) {
 					if (lineOne.Length < 35) {
-						lineOne = lineOne + separator [i] + " ";
+						lineOne = lineOne + words [i] + " ";
 					} else if (lineOne.Length >= 35 && lineTwo.Length < 50) {
-						lineTwo = lineTwo + separator [i] + " ";
+						lineTwo = lineTwo + words [i] + " ";
 					} else if (lineTwo.Length >= 50) {
 						lineTwo += "...";
 						// Setting i to the array length ends the for loop.
-						i = separator.Length;
+						i = words.Length;
 					}
 				}
 				finalAd = lineOne.TrimEnd () + System.Environment.NewLine + lineTwo.TrimEnd ();
 			} else {
 				char[] delimiter = { ' ' };
-				separator = adText.Split (delimiter);
+				words = adText.Split (delimiter);
 				string lineOne = string.Empty;
 				string lineTwo = string.Empty;
-				for (int i = 0; i < separator.Length; i++) {
+				for (int i = 0; i < words.Length; i++) {
 					if (lineOne.Length < 35) {
-						lineOne = lineOne + separator [i] + " ";
+						lineOne = lineOne + words [i] + " ";
 					} else {
-						lineTwo = lineTwo + separator [i] + " ";
+						lineTwo = lineTwo + words [i] + " ";
 					}
 				}
 				// When line one takes every word, line two is empty and the result ends in a

@@ -228,9 +228,9 @@ public class Puzzle : MonoBehaviour
         {
             iLevel = PlayerPrefs.GetInt("PuzzleLEvel");
 
-            string mberet = PlayerPrefs.GetString("Mode");
+            string veze = PlayerPrefs.GetString("Mode");
 
-            if(mberet == "oble")
+            if(veze == "oble")
             {
                 modeSet = false;
             }
@@ -657,7 +657,7 @@ public class Puzzle : MonoBehaviour
     {
         float aspectRatio = (float)IMG.width / IMG.height;
         
-        float ameron = pozadina2.transform.localScale.x / pozadina2.transform.localScale.y;
+        float backgroundAspectRatio = pozadina2.transform.localScale.x / pozadina2.transform.localScale.y;
 
         // Aspect ratio is clamped at 0.69, so very tall images still get a usable piece scale.
         if (aspectRatio < 0.69f)
@@ -668,7 +668,7 @@ public class Puzzle : MonoBehaviour
         // The piece scale fits the grid to the background. A wider image is limited by the
         // background width, otherwise by its height times the aspect ratio. 16.2 and razmak
         // together set the spacing between cells.
-        if (aspectRatio > ameron)
+        if (aspectRatio > backgroundAspectRatio)
         {
             scaleX = pozadina2.transform.localScale.x / (brojKomX * 16.2f);
             scaleY = scaleX;
@@ -1211,11 +1211,11 @@ public class Puzzle : MonoBehaviour
         {
             for (int j = 0; j < GameObject.FindGameObjectsWithTag("PuzzlePiece").Length; ++j)
             {
-                string vracanomeparenta = GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].name;
-                if (PlayerPrefs.GetString(GameObject.FindGameObjectsWithTag("PuzzlePieceParent")[i].name + vracanomeparenta, "nemaIme") != "nemaIme")
+                string imeKomada = GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].name;
+                if (PlayerPrefs.GetString(GameObject.FindGameObjectsWithTag("PuzzlePieceParent")[i].name + imeKomada, "nemaIme") != "nemaIme")
                 {
                     GameObject.FindGameObjectsWithTag("PuzzlePiece")[j].transform.parent = GameObject.FindGameObjectsWithTag("PuzzlePieceParent")[i].transform;
-                    Debug.Log("NASO SAM RODITELJE SA DECOM" + GameObject.FindGameObjectsWithTag("PuzzlePieceParent")[i].name + vracanomeparenta);
+                    Debug.Log("NASO SAM RODITELJE SA DECOM" + GameObject.FindGameObjectsWithTag("PuzzlePieceParent")[i].name + imeKomada);
                 }
 
             }
@@ -1280,12 +1280,12 @@ public class Puzzle : MonoBehaviour
             {
                 daLiJeVratio = true;
 
-                int pompom = GameObject.Find(imeDela).transform.parent.childCount;
+                int brojUGrupi = GameObject.Find(imeDela).transform.parent.childCount;
 
                 // The whole group under the parent snaps together. Each child is placed on its
                 // target, its collider is disabled, and it is removed from dictionary, so it can
                 // never be matched twice.
-                for (int i = 0; i < pompom; i++)
+                for (int i = 0; i < brojUGrupi; i++)
                 {
                     imeDela = GameObject.Find(imeDela).transform.parent.GetChild(i).name;
                     GameObject.Find(imeDela).transform.position = new Vector3(dictionary[imeDela].x, dictionary[imeDela].y, 0.0f);
@@ -1353,9 +1353,9 @@ public class Puzzle : MonoBehaviour
                 }
                 // A grid has 2*brojKomX + 2*brojKomY - 4 border pieces, corners included.
                 int sideMax = 2 * brojKomX + 2 * brojKomY - 4;
-                pompom = GameObject.Find(imeDela).transform.parent.childCount;
+                brojUGrupi = GameObject.Find(imeDela).transform.parent.childCount;
 
-                for (int i = 0; i < pompom; i++)
+                for (int i = 0; i < brojUGrupi; i++)
                 {
                     string imeKomada = GameObject.Find(imeDela).transform.parent.GetChild(i).name;
                     if (GameObject.Find("empty_LevelControl").GetComponent<Puzzle>().saStrane.Contains(imeKomada))

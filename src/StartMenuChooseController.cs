@@ -165,7 +165,7 @@ public class StartMenuChooseController : MonoBehaviour {
 
 		// A new listener is added on every call, so calling this more than once makes SizeChanged
 		// run several times for each slider move.
-		_slider.onValueChanged.AddListener((float _numberOfPieces) => {  SizeChanged(); });
+		_slider.onValueChanged.AddListener((float sliderValue) => {  SizeChanged(); });
 
 
         if (PlayerPrefs.HasKey("NumberOfPieces"))
