@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 12 (activity bridge), 13 (notifications), 14 (progress).
+// The activity bridge, notifications and progress.
 public class BridgeTests : GameTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 (game starts), 3 (gallery), 4 (start menu).
+// The game start, the gallery and the start menu.
 public class GalleryTests : GameTest
 {
     static readonly int[] Slike = { 1, 2, 3, 4, 5, 49, 50, 51, 52, 53, 54 };

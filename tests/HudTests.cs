@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 6 (game helpers), 8 and 11 (the in-game settings panel, opened by its button or back).
+// The game helpers and the in-game settings panel, opened by its button or back.
 public class HudTests : GameTest
 {
     static bool Shown(string name)

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 2: localization.
+// Localization.
 public class LocalizationTests : GameTest
 {
     // "ألغاز الصور" shaped and reversed for a left-to-right renderer.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 (settings, gallery menu), 9 (credits), 11 (hamburger menu, back and quit).
+// The gallery menu's settings, the credits, the hamburger menu, back and quit.
 public class MenuTests : GameTest
 {
     static GameObject Find(string name)

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 5 (play a puzzle), 7 (save and resume), 16 (tray release), 18 (tray container slider).
+// Playing a puzzle, save and resume, the tray release and the tray container slider.
 public class PuzzleTests : GameTest
 {
     static Transform Piece(string name)

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 15 (screen helpers), 17 (phone picture).
+// The screen helpers and the phone picture.
 public class ScreenHelperTests : GameTest
 {
     static Transform Find(string name)

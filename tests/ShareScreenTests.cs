@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10: the share screen after a solve.
+// The share screen after a solve.
 public class ShareScreenTests : GameTest
 {
     string dir;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 19: the small components (BuyDialog, DialogController, Dodaj, Provera, the Arabic text ones).
+// The small components (BuyDialog, DialogController, Dodaj, Provera, the Arabic text ones).
 public class SmallComponentsTests : GameTest
 {
     // "كتاب" shaped (kaf initial, teh medial, alef final, beh isolated) and reversed.
